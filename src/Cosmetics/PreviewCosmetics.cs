@@ -1,0 +1,40 @@
+using Cosmetics;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Cosmetics
+{
+    public class PreviewCosmetics : MonoBehaviour
+    {
+
+        [SerializeField] int _cosmeticIndex;
+
+        public void Previewasfvadfsgdfag()
+        {
+            ShowSkin();
+        }
+
+        void ShowSkin()
+        {
+            Image image = GetComponent<Image>();
+
+            CosmeticManager.OnLoadedCosmetics += OnCosmeticsLoaded;
+        }
+
+        void OnCosmeticsLoaded(CosmeticType cosmeticType)
+        {
+            if (cosmeticType != CosmeticType.Skins)
+                return;
+
+            Image image = GetComponent<Image>();
+            image.sprite = CosmeticManager.skins[_cosmeticIndex].icon;
+            CosmeticManager.OnLoadedCosmetics -= OnCosmeticsLoaded;
+        }
+
+        void OnDestroy()
+        {
+            CosmeticManager.OnLoadedCosmetics -= OnCosmeticsLoaded;
+        }
+    }
+
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class FullLeaderboardMoreButton : MonoBehaviour
+{
+    public void Click() {
+        GetComponentInParent<FullLeaderboard>().PressMore();
+    }
+}

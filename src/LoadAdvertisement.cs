@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class LoadAdvertisement : MonoBehaviour
+{
+    public AdsManager adsManager;
+
+    private void OnEnable()
+    {
+        adsManager.LoadAd();
+    }
+}

@@ -1,0 +1,25 @@
+using UnityEngine;
+
+public class ProfileViewerParent : MonoBehaviour
+{
+    [SerializeField] GameObject profilePagePrefab;
+    GameObject profilePage;
+
+    public ProfileViewer profileViewer;
+
+    public void Initialize()
+    {
+        if(profilePage != null) 
+        {
+            Destroy(profilePage);
+        }
+
+        profilePage = Instantiate(profilePagePrefab, transform);
+
+        profileViewer = profilePage.GetComponent<ProfileViewer>();
+
+        profileViewer.showPersonalButtons = true;
+
+        profileViewer.GetUser(Server.ApiClient.session?.User.Id);
+    }
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class QUIT : MonoBehaviour
+{
+    public void Quit()
+    {
+        SceneManager.LoadScene("MainMenuScreen");
+    }
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class SFXSlider : MonoBehaviour
+{
+    [SerializeField] Slider slider;
+
+    private void OnEnable()
+    {
+        slider.value = PlayerPrefs.GetFloat("SFXSlider", 1);
+    }
+}

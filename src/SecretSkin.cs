@@ -1,0 +1,11 @@
+using UnityEngine;
+using TMPro;
+
+public class SecretSkin : MonoBehaviour
+{
+    TMP_InputField inputField;
+    public void SecretCode()
+    {
+        inputField = gameObject.GetComponent<TMP_InputField>();
+    }
+}

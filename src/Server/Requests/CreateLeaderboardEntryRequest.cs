@@ -1,0 +1,9 @@
+namespace Server.Requests
+{
+    [System.Serializable]
+    public class CreateLeaderboardEntryRequest
+    {
+        public int Score;
+        public float Time;
+    }
+}

@@ -1,0 +1,8 @@
+namespace Server.Requests
+{
+    [System.Serializable]
+    public class SendPasswordSessionRequest
+    {
+        public string Email;
+    }
+}

@@ -1,0 +1,8 @@
+namespace Server.Requests
+{
+    [System.Serializable]
+    public class SetPasswordRequest
+    {
+        public string NewPasswordSha512;
+    }
+}

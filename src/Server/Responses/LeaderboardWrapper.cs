@@ -1,0 +1,11 @@
+using Types;
+
+namespace Server.Responses
+{
+    [System.Serializable]
+    public class LeaderboardWrapper
+    {
+        public LeaderboardEntry[] Entries;
+        public int Count;
+    }
+}

@@ -1,0 +1,5 @@
+[System.Serializable]
+public class SetSkinRequest
+{
+    public int SelectedSkin;
+}

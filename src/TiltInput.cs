@@ -1,0 +1,30 @@
+using UnityEngine;
+
+public class TiltInput : MonoBehaviour
+{
+    public float deadzone;
+    public float sensitivity;
+    float calibratedTilt;
+
+    MovementScript movement;
+
+    void OnEnable()
+    {
+        movement = GameObject.FindGameObjectWithTag("Player").GetComponent<MovementScript>();
+        ReadTiltSettings();
+    }
+
+    public void ReadTiltSettings()
+    {
+        calibratedTilt = PlayerPrefs.GetFloat("CalibratedTilt", 0);
+        deadzone = PlayerPrefs.GetFloat("tiltDeadzone", 0f);
+        sensitivity = PlayerPrefs.GetFloat("tiltSensitivity", 3f);
+    }
+
+    void Update()
+    {
+        float horizontal = Mathf.Clamp((Input.acceleration.x - calibratedTilt) * sensitivity, -1, 1);
+
+        movement.MovementFunction(horizontal);
+    }
+}
