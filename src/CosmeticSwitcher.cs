@@ -1,12 +1,6 @@
 using UnityEngine;
 using Cosmetics;
 
-public enum CosmeticType
-{
-    Skin,
-    Background
-}
-
 public class CosmeticSwitcher : MonoBehaviour
 {
     [SerializeField]

@@ -28,7 +28,7 @@ public class Startup : MonoBehaviour
 
         try
         {
-            await ApiClient.LogIn(email, password, remember: false);
+            await ApiClient.LogIn(email, password, hashPassword: false);
         }
         catch (Exception exception)
         {

@@ -23,11 +23,11 @@ namespace Cosmetics
 
         void OnCosmeticsLoaded(CosmeticType cosmeticType)
         {
-            if (cosmeticType != CosmeticType.Skins)
+            if (cosmeticType != CosmeticType.Skin)
                 return;
 
             Image image = GetComponent<Image>();
-            image.sprite = CosmeticManager.skins[_cosmeticIndex].icon;
+            image.sprite = CosmeticManager.skins[_cosmeticIndex].Icon;
             CosmeticManager.OnLoadedCosmetics -= OnCosmeticsLoaded;
         }
 
