@@ -67,8 +67,8 @@ namespace Host
             var settings = root.AddComponent<Settings>();
             GameObject page = UI("SettingsMenu", root);
             GameObject reset = UI("ResetSaveMenu", root, false);
-            Slider music = Slider("MusicVolume", page, -40, 0, settings, "SetMusicVolume");
-            Slider sfx = Slider("SFXVolume", page, -40, 0, settings, "SetSFXVolume");
+            Slider music = Slider("MusicVolume", page, -40, 1, settings, "SetMusicVolume");
+            Slider sfx = Slider("SFXVolume", page, -40, 1, settings, "SetSFXVolume");
             Slider bloom = Slider("PostProcessing", page, 0, 1, settings, "SetBloomAmount");
             var showFPS = UI("ShowFPS", page).AddComponent<Toggle>();
             showFPS.onValueChanged.AddPersistentListener(settings, "ShowFPS");
@@ -108,7 +108,9 @@ namespace Host
             AudioMixerGroup group = Mixer();
 
             // The menu's background video and the loading screen hear the first cosmetics load.
-            Obj("BackgroundVideo").AddComponent<VideoPlayer>().gameObject.Add<PlayBRoll>();
+            GameObject video = Obj("BackgroundVideo");
+            video.AddComponent<VideoPlayer>();
+            var broll = video.Add<PlayBRoll>();
             GameObject canvas = UI("Canvas", null);
             canvas.tag = "Canvas";
             canvas.AddComponent<Canvas>();
@@ -128,6 +130,7 @@ namespace Host
             TextMeshProUGUI highscore = Text("Highscore", main);
             highscore.gameObject.Add<Highscore>("InGame", false, "text", highscore);
             Text("Money", main).gameObject.Add<Money>();
+            main.GetComponentInChildren<Money>().gameObject.Add<TMPWidthContainerFitter>();
             Obj("Debug", main).Add<debugStuff>();
 
             GameObject endless = UI("EndlessScreen", canvas, false);
@@ -152,14 +155,20 @@ namespace Host
                 equip[i] = Button(kinds[i] + "Equip", panel, paging, "Equip");
                 equip[i].gameObject.AddComponent<Animator>();
                 labels[i] = Text(kinds[i] + "EquipLabel", equip[i].gameObject);
-                Button(kinds[i] + "Next", buttons, paging, "PageChange", 1);
-                Button(kinds[i] + "Previous", buttons, paging, "PageChange", -1);
+                Button next = Button(kinds[i] + "Next", buttons, paging, "PageChange", 1);
+                Button previous = Button(kinds[i] + "Previous", buttons, paging, "PageChange", -1);
+                if (i == 1)
+                {
+                    next.onClick.AddPersistentListener(broll, "PreviewBGs");
+                    previous.onClick.AddPersistentListener(broll, "PreviewBGs");
+                }
             }
             equip[0].onClick.AddPersistentListener(shopUI, "SubmitSelectedSkin");
             Wire(shopUI, "preview", previews, "title", titles, "equipButtonText", labels, "equipButton", equip,
                 "purchaseSoundEffect", Obj("PurchaseSound", shop).AddComponent<AudioSource>(),
                 "notEnoughMoneySoundEffect", Obj("NotEnoughMoneySound", shop).AddComponent<AudioSource>());
-            Button("ShopBack", shop, menu, "BackToMainMenu");
+            Button("ShopBack", shop, menu, "BackToMainMenu").onClick.AddPersistentListener(broll, "GoBackFromCosmetics");
+            shop.Add<MatchHeight>("transformToMatch", shop.transform, "transformToBeChanged", previews[1].transform);
 
             GameObject stats = UI("StatisticsScreen", canvas, false);
             stats.Add<StatisticsViewer>("readLocalStatistics", true,

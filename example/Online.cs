@@ -12,6 +12,5 @@ namespace Host
         }
 
         public static void Endless() { }
-        public static void Platformer() { }
     }
 }

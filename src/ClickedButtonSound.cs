@@ -5,6 +5,7 @@ public class ClickedButtonSound : MonoBehaviour
 {
     private AudioSource audioSource;
 
+    [SerializeField]
     private AudioMixerGroup audioMixer;
 
     // Start is called before the first frame update

@@ -7,6 +7,6 @@ public class SFXSlider : MonoBehaviour
 
     private void OnEnable()
     {
-        slider.value = PlayerPrefs.GetFloat("SFXSlider", 1);
+        slider.value = PlayerPrefs.GetFloat("SFXVolume", 1);
     }
 }

@@ -1,0 +1,240 @@
+using System.IO;
+using System.Linq;
+using Cosmetics;
+using UnityEngine;
+using UnityEngine.Audio;
+using UnityEngine.SceneManagement;
+using Xunit;
+using static Tests.Game;
+
+namespace Tests
+{
+    public class MenuTests
+    {
+        static void Prefs(string path, string json) => File.WriteAllText(path, json);
+
+        [Fact]
+        public void RelaunchCountsStartAndAppliesSavedSettings()
+        {
+            Launch(p => Prefs(p, "{\"starts\":{\"i\":4},\"windowMode\":{\"i\":1},\"resolutionWidth\":{\"i\":1920},\"resolutionHeight\":{\"i\":1080},\"fpsCap\":{\"i\":5},\"MusicVolume\":{\"f\":-3}}"));
+            Assert.Equal(5, PlayerPrefs.GetInt("starts"));
+            Assert.Equal(-3f, PlayerPrefs.GetFloat("MusicVolume"));
+            Assert.True(Screen.fullScreen);
+            Assert.Equal(1920, Screen.width);
+            Assert.Equal(60, Application.targetFrameRate);
+
+            Do("MainMenu.ClickEndless", "PlayPlatformer.Play", "QUIT.Quit", "wait 0.1");
+            Assert.Equal(0, SceneManager.GetActiveScene().buildIndex);
+            Assert.Single(GameObject.FindGameObjectsWithTag("StartCounter"));
+            Assert.Single(GameObject.FindGameObjectsWithTag("AchievementManager"));
+            Assert.Single(GameObject.FindGameObjectsWithTag("PlaytimeCounter"));
+            Assert.False(Active("LoadingScreen"));
+        }
+
+        [Fact]
+        public void MenuButtonsOpenTheirScreensAndBackReturns()
+        {
+            Launch();
+            foreach (var (open, screen) in new[] { ("ClickEndless", "EndlessScreen"), ("OpenSkins", "CustomizationScreen"),
+                ("OpenStatistics", "StatisticsScreen"), ("OpenCredits", "CreditsScreen"), ("OpenAccountPage", "AccountScreen") })
+            {
+                Do("MainMenu." + open);
+                Assert.True(Active(screen));
+                Assert.False(Active("MainMenu"));
+                Do("MainMenu.BackToMainMenu");
+                Assert.False(Active(screen));
+                Assert.True(Active("MainMenu"));
+            }
+            Do("MainMenu.OpenSettings");
+            GameObject settings = GameObject.Find("Settings(Clone)");
+            Do("Settings.SaveSettings", "MainMenu.OpenSettings");
+            Assert.Same(settings, GameObject.Find("Settings(Clone)"));
+            Do("MainMenu.BackToMainMenu", "MainMenu.QuitYes");
+            Assert.True(Engine.quit);
+        }
+
+        [Fact]
+        public void ShopPagesLabelsAndBuysWithConfirmation()
+        {
+            Launch(p => Prefs(p, "{\"money\":{\"i\":30}}"));
+            Do("MainMenu.OpenSkins");
+            Assert.Equal("Equipped", Text("SkinEquipLabel"));
+            Assert.False(GameObject.Find("SkinEquip").GetComponent<UnityEngine.UI.Button>().interactable);
+            Do("CosmeticUIButtons.PageChange -1");
+            Assert.Equal("Tired Robot", Text("SkinTitle"));
+            Assert.Equal("Locked", Text("SkinEquipLabel"));
+            Do("CosmeticUIButtons.Equip");
+            Assert.Equal("Jump 1000 times", Text("SkinEquipLabel"));
+            Do("CosmeticUIButtons.PageChange 1", "CosmeticUIButtons.PageChange 1");
+            Assert.Equal("100 coins", Text("SkinEquipLabel"));
+            Do("CosmeticUIButtons.Equip");
+            Assert.Equal("Not enough money", Text("SkinEquipLabel"));
+            Do("wait 2.1");
+            Assert.Equal("100 coins", Text("SkinEquipLabel"));
+
+            PlayerPrefs.SetInt("money", 130);
+            Do("CosmeticUIButtons.Equip");
+            Assert.Equal("Are you sure?", Text("SkinEquipLabel"));
+            Do("CosmeticUIButtons.Equip");
+            Assert.Equal(30, PlayerPrefs.GetInt("money"));
+            Assert.Equal(1, PlayerPrefs.GetInt("Skinrobot"));
+            Assert.Equal(2, PlayerPrefs.GetInt("totalPurchasedSkin"));
+            Assert.Equal("Equip", Text("SkinEquipLabel"));
+            Do("CosmeticUIButtons.Equip");
+            Assert.Equal(1, PlayerPrefs.GetInt("equippedSkin"));
+            Assert.Equal("Equipped", Text("SkinEquipLabel"));
+            Assert.Equal("robot", GameObject.Find("SkinPreview").GetComponent<UnityEngine.UI.Image>().sprite.name);
+        }
+
+        [Fact]
+        public void BackgroundPagingMovesTheVideoAndBackRestoresIt()
+        {
+            Launch();
+            var video = Find<UnityEngine.Video.VideoPlayer>();
+            Assert.Equal("bg-video", video.clip.name);
+            Do("MainMenu.OpenSkins");
+            GameObject.Find("BackgroundNext").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+            Assert.Equal("Lab", Text("BackgroundTitle"));
+            Assert.Equal("lab-video", video.clip.name);
+            GameObject.Find("ShopBack").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+            Assert.Equal("bg-video", video.clip.name);
+            Assert.True(Active("MainMenu"));
+        }
+
+        [Fact]
+        public void UnlockScreensShowOnceEachFourSecondsApart()
+        {
+            Launch();
+            Do("debugStuff.SetDeaths 100", "debugStuff.SetJumps 1000");
+            Relaunch();
+            var screen = Find<UnlockedCosmeticScreen>();
+            Assert.Equal("You died 100 times and unlocked Evil Robot!", screen.GetComponentInChildren<TMPro.TextMeshProUGUI>().text);
+            Do("wait 4.1");
+            Assert.Equal("You jumped 1000 times and unlocked Tired Robot!", Find<UnlockedCosmeticScreen>().GetComponentInChildren<TMPro.TextMeshProUGUI>().text);
+            Assert.Equal("tiredrobot", Find<UnlockedCosmeticScreen>().GetComponentsInChildrenImage().sprite.name);
+            Do("wait 4.1");
+            Assert.Null(Find<UnlockedCosmeticScreen>());
+            Relaunch();
+            Assert.Null(Find<UnlockedCosmeticScreen>());
+        }
+
+        [Fact]
+        public void SettingsShowSaveAndReachTheMixerAndRendering()
+        {
+            Launch(p => Prefs(p, "{\"SFXVolume\":{\"f\":-10}}"));
+            Do("MainMenu.OpenSettings");
+            Assert.Equal(-10f, GameObject.Find("SFXVolume").GetComponent<UnityEngine.UI.Slider>().value);
+            var resolutions = GameObject.Find("Resolution").GetComponent<TMPro.TMP_Dropdown>();
+            Assert.Equal(new[] { "2400x1080", "1920x1080", "1280x720" }, resolutions.options.Select(o => o.text));
+            Assert.Equal(2, resolutions.value);
+
+            Do("Settings.OpenResetSaveMenu");
+            Assert.True(Active("ResetSaveMenu"));
+            Do("Settings.BackToSettings");
+            AudioMixer mixer = SoundManager.audioMixer;
+            Do("set Settings.music -40", "set Settings.sfx -20", "set Settings.renderScale 0.8", "set Settings.fpsCap 6", "set Settings.showFPSToggle true");
+            mixer.GetFloat("musicvolume", out float music);
+            mixer.GetFloat("sfxvolume", out float sfx);
+            Assert.Equal((-80f, -20f), (music, sfx));
+            Assert.Equal(0.8f, ((UnityEngine.Rendering.Universal.UniversalRenderPipelineAsset)UnityEngine.Rendering.GraphicsSettings.renderPipelineAsset).renderScale);
+            Assert.Equal(30, Application.targetFrameRate);
+            Assert.True(Active("FPSCounter"));
+
+            Do("Settings.SaveSettings");
+            Assert.Equal(-80f, PlayerPrefs.GetFloat("MusicVolume"));
+            Assert.Equal(-20f, PlayerPrefs.GetFloat("SFXVolume"));
+            Assert.True(Active("MainMenu"));
+            Relaunch();
+            Do("MainMenu.OpenSettings");
+            Assert.Equal(-20f, GameObject.Find("SFXVolume").GetComponent<UnityEngine.UI.Slider>().value);
+            Assert.Equal(6, GameObject.Find("FPSCap").GetComponent<TMPro.TMP_Dropdown>().value);
+        }
+
+        [Fact]
+        public void ResetSaveKeepsSettingsAndReloadsMenu()
+        {
+            Launch(p => Prefs(p, "{\"money\":{\"i\":300},\"username\":{\"s\":\"bob\"},\"HighScore\":{\"f\":42},\"controlMethod\":{\"i\":2},\"tiltSensitivity\":{\"f\":5},\"Skincrown\":{\"i\":1},\"deaths\":{\"i\":7},\"Showed200PointUnlockScreen\":{\"i\":1},\"equippedSkin\":{\"i\":3}}"));
+            Do("MainMenu.OpenSettings", "Settings.OpenResetSaveMenu", "ResetPlayerPrefs.Reset");
+            Assert.True(Active("ResetLoadingScreen(Clone)"));
+            Assert.Equal(("bob", 42f, 2, 5f, 2), (PlayerPrefs.GetString("username"), PlayerPrefs.GetFloat("HighScore"),
+                PlayerPrefs.GetInt("controlMethod"), PlayerPrefs.GetFloat("tiltSensitivity"), PlayerPrefs.GetInt("Showed200PointUnlockScreen")));
+            Assert.Equal((0, 0, 0, 1, 1), (PlayerPrefs.GetInt("money"), PlayerPrefs.GetInt("Skincrown"), PlayerPrefs.GetInt("deaths"),
+                PlayerPrefs.GetInt("Skinidle"), PlayerPrefs.GetInt("Backgroundbg")));
+            Assert.Equal(0, PlayerPrefs.GetInt("equippedSkin"));
+            Do("wait 1.6");
+            Assert.False(Active("ResetLoadingScreen(Clone)"));
+            Assert.True(Active("MainMenu"));
+        }
+
+        [Fact]
+        public void ControlChoiceAndTiltSetup()
+        {
+            Launch();
+            Do("MainMenu.OpenSettings", "set ControlsSelector.controlsDropdown 1");
+            Assert.Equal(1, PlayerPrefs.GetInt("controlMethod"));
+            Assert.False(Active("Configure"));
+            Do("set ControlsSelector.controlsDropdown 0", "SetControlsMethod.ChangeControls 2");
+            Assert.True(Active("Configure"));
+            Assert.Equal(2, PlayerPrefs.GetInt("controls"));
+            Assert.True(Active("Controls2Selected"));
+            Assert.False(Active("Controls1Selected"));
+
+            GameObject.Find("Configure").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+            Assert.Equal(3f, GameObject.Find("TiltSensitivity").GetComponent<UnityEngine.UI.Slider>().value);
+            Do("set TiltConfiguration.sensitivity 6", "set TiltConfiguration.deadzone 0.2");
+            Assert.Equal((6f, 0.2f), (PlayerPrefs.GetFloat("tiltSensitivity"), PlayerPrefs.GetFloat("tiltDeadzone")));
+
+            Do("tilt 0.3");
+            GameObject.Find("Calibrate").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+            Time.timeScale = 0;
+            Do("wait 1.05");
+            Assert.Equal("4", Text("CalibrationTimer"));
+            Do("wait 4.1");
+            Assert.Equal(0.3f, PlayerPrefs.GetFloat("CalibratedTilt"));
+            Assert.Equal("Done! (offset: 0.3)", Text("CalibrationTimer"));
+            Do("wait 2");
+            Assert.False(Active("TiltCalibration"));
+            Do("TiltConfiguration.ResetCalibration");
+            Assert.False(PlayerPrefs.HasKey("CalibratedTilt"));
+        }
+
+        [Fact]
+        public void LocalStatisticsShowSavedCounters()
+        {
+            Launch(p => Prefs(p, "{\"playTime\":{\"f\":7300},\"starts\":{\"i\":8},\"totalJumps\":{\"i\":55},\"deaths\":{\"i\":4},\"totalMoney\":{\"i\":90}}"));
+            Do("MainMenu.OpenStatistics");
+            Assert.Equal(new[] { "2h", "9", "55", "4", "90" }, new[] { "PlayTime", "Launches", "Jumps", "Deaths", "EarnedCoins" }.Select(Text));
+            PlayerPrefs.SetFloat("playTime", 150);
+            Do("MainMenu.BackToMainMenu", "MainMenu.OpenStatistics");
+            Assert.Equal("2m", Text("PlayTime"));
+        }
+
+        [Fact]
+        public void SoundAndScreenHelpers()
+        {
+            Launch(p => Prefs(p, "{\"SFXVolume\":{\"f\":-40}}"));
+            AudioMixer mixer = SoundManager.audioMixer;
+            Assert.Equal(-1050f, mixer.values["reverb"]);
+            Assert.Equal(-80f, mixer.values["sfxvolume"]);
+            Assert.Equal(1f, mixer.values["pitch"]);
+            Assert.Equal("Highscore:0", Text("Highscore"));
+            Do("ClickedButtonSound.PlaySound", "MainMenu.OpenSettings", "Settings.MenuClick");
+            Assert.Equal(1, GameObject.Find("MenuClick").GetComponent<AudioSource>().plays);
+            Do("Settings.SaveSettings");
+            Assert.Equal("ButtonClick", GameObject.Find("ButtonSound").GetComponent<AudioSource>().lastOneShot.name);
+            Assert.Equal(SleepTimeout.SystemSetting, Screen.sleepTimeout);
+
+            Screen.safeArea = new Rect(64, 0, 1152, 720);
+            Do("wait 0.05");
+            var panel = (RectTransform)GameObject.Find("SafeArea").transform;
+            Assert.Equal(0.05f, panel.anchorMin.x, 3);
+            Assert.Equal(0.95f, panel.anchorMax.x, 3);
+            Assert.Equal(10f, ((RectTransform)GameObject.Find("Money").transform).sizeDelta.x);
+        }
+    }
+
+    static class Lookups
+    {
+        public static UnityEngine.UI.Image GetComponentsInChildrenImage(this Component c) => c.transform.GetChild(1).GetComponent<UnityEngine.UI.Image>();
+    }
+}
