@@ -11,6 +11,8 @@ namespace Host
             account = UI("AccountScreen", canvas, false);
         }
 
-        public static void Endless() { }
+        static void OnlineDeathScreen(GameObject death, GameObject prefabs)
+        {
+        }
     }
 }

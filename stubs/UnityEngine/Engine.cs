@@ -78,7 +78,15 @@ namespace UnityEngine
                 if (go.transform.parent == null) Wake(go);
         }
 
+        static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
+
         internal static MethodInfo FindMethod(Type type, string name)
+        {
+            if (methods.TryGetValue((type, name), out MethodInfo cached)) return cached;
+            return methods[(type, name)] = Lookup(type, name);
+        }
+
+        static MethodInfo Lookup(Type type, string name)
         {
             for (Type t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
             {
@@ -257,20 +265,28 @@ namespace UnityEngine
             context.Run();
         }
 
-        /// Runs frames of 1/60 s for the given real seconds.
+        /// The length of one frame: the target frame rate's, or 1/60 s without one.
+        public static float FrameTime => 1f / (Application.targetFrameRate > 0 ? Application.targetFrameRate : 60);
+
+        /// Runs frames for the given real seconds.
         public static void Run(float seconds)
         {
-            for (float t = 0; t < seconds - 1e-4f && !quit; t += 1f / 60f) Frame(1f / 60f);
+            for (float t = 0; t < seconds - 1e-4f && !quit; t += FrameTime)
+            {
+                // While a request is on its way, the frames keep pace with it, so its reply arrives in time.
+                if (Networking.UnityWebRequest.inFlight > 0) Thread.Sleep(2);
+                Frame(FrameTime);
+            }
         }
 
         /// Runs frames until the condition holds, at most the given real seconds; tells whether it held.
         public static bool RunUntil(Func<bool> condition, float seconds = 10f)
         {
-            for (float t = 0; t < seconds; t += 1f / 60f)
+            var clock = System.Diagnostics.Stopwatch.StartNew();
+            while (!condition() && clock.Elapsed.TotalSeconds < seconds)
             {
-                if (condition()) return true;
-                Frame(1f / 60f);
-                if (!condition() && (t * 60 % 1) == 0) System.Threading.Thread.Sleep(1);
+                Frame(FrameTime);
+                Thread.Sleep(1);
             }
             return condition();
         }

@@ -66,9 +66,12 @@ namespace UnityEngine.Networking
 
         public void SetRequestHeader(string name, string value) => headers[name] = value;
 
+        internal static int inFlight;
+
         public UnityWebRequestAsyncOperation SendWebRequest()
         {
             operation = new UnityWebRequestAsyncOperation { webRequest = this };
+            Interlocked.Increment(ref inFlight);
             Task.Run(Send);
             return operation;
         }
@@ -112,6 +115,7 @@ namespace UnityEngine.Networking
                 error = e is OperationCanceledException ? "Request timeout" : e.Message;
             }
             operation.isDone = true;
+            Interlocked.Decrement(ref inFlight);
         }
 
         public void Dispose() { }
