@@ -19,6 +19,7 @@ namespace Tests
             before?.Invoke(prefs);
             Server.ApiClient.loggedIn = false;
             Server.ApiClient.session = null;
+            PauseMenu.GameIsPaused = false;
             Debug.quiet = true;
             Program.Launch();
             Engine.Run(0.2f);
@@ -30,6 +31,26 @@ namespace Tests
             Program.Launch();
             Engine.Run(0.2f);
         }
+
+        /// Launches with the given saved values, then plays Endless from the menu, past the first-time screen.
+        public static void PlayEndless(string prefs = "", bool spawning = false)
+        {
+            Launch(p => File.WriteAllText(p, "{\"starts\":{\"i\":1},\"deaths\":{\"i\":1},\"hasPlayedTutorial\":{\"i\":1}" + prefs + "}"));
+            Do("MainMenu.ClickEndless", "PlayEndless.Play");
+            GameObject.Find("FoodSpawner").GetComponent<FallingObjects.FoodSpawner>().enabled = spawning;
+        }
+
+        /// A copy of one of the spawner's falling objects, at a position.
+        public static GameObject Spawn(string field, Vector2 position)
+        {
+            var spawner = GameObject.Find("FoodSpawner").GetComponent<FallingObjects.FoodSpawner>();
+            var prefab = (GameObject)typeof(FallingObjects.FoodSpawner).GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                .GetValue(spawner);
+            return UnityEngine.Object.Instantiate(prefab, position, Quaternion.identity);
+        }
+
+        public static GameManager Manager => Find<GameManager>();
+        public static GameObject Player => GameObject.FindGameObjectWithTag("Player");
 
         public static void Do(params string[] commands)
         {

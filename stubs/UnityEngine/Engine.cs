@@ -240,9 +240,11 @@ namespace UnityEngine
                 while (Time.fixedAccumulator >= Time.fixedDeltaTime && steps++ < 50)
                 {
                     Time.fixedAccumulator -= Time.fixedDeltaTime;
+                    Time.inFixedStep = true;
                     foreach (MonoBehaviour mb in Running().ToArray())
                         if (mb.started && !mb.destroyed) Call(mb, "FixedUpdate");
                     Physics2D.Step(Time.fixedDeltaTime);
+                    Time.inFixedStep = false;
                 }
                 if (Time.fixedAccumulator > Time.fixedDeltaTime) Time.fixedAccumulator = 0;
             }

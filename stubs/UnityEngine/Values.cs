@@ -121,7 +121,10 @@ namespace UnityEngine
     {
         public static float timeScale = 1f;
         public static float fixedDeltaTime = 0.02f;
-        public static float deltaTime { get; private set; }
+        static float frameDelta;
+        internal static bool inFixedStep;
+        /// Inside FixedUpdate it is the fixed step, as in Unity.
+        public static float deltaTime { get => inFixedStep ? fixedDeltaTime : frameDelta; private set => frameDelta = value; }
         public static float unscaledDeltaTime { get; private set; }
         public static float time { get; private set; }
         public static float unscaledTime { get; private set; }

@@ -1,0 +1,367 @@
+using System.Linq;
+using TMPro;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+using static Tests.Game;
+
+namespace Tests
+{
+    public class GameTests
+    {
+        static void Die()
+        {
+            for (int i = 0; i < 3; i++)
+            {
+                Manager.invicibilityFrame = false;
+                Manager.HealthSystem.TakeDamage(1);
+            }
+            Do("wait 0.1");
+        }
+
+        [Fact]
+        public void ScenesLoadAndRestartFresh()
+        {
+            PlayEndless();
+            Assert.Equal("Endless", SceneManager.GetActiveScene().name);
+            GameManager first = Manager;
+            Do("key <Keyboard>/escape", "wait 0.5", "PauseMenu.YesRestart", "wait 0.1");
+            Assert.NotSame(first, Manager);
+            Assert.Equal(1f, Time.timeScale);
+            Die();
+            Do("ScoreScript.RestartScene", "wait 0.1");
+            Assert.False(Manager.GameOver);
+            Do("key <Keyboard>/escape", "wait 0.5", "PauseMenu.YesQuit", "wait 0.1");
+            Assert.Equal(0, SceneManager.GetActiveScene().buildIndex);
+            Assert.Equal(0, Engine.exceptions);
+        }
+
+        [Fact]
+        public void GameOverUnlocksSkinsOnceAndRearmsShownScreens()
+        {
+            PlayEndless(",\"totalJumps\":{\"i\":1000},\"deaths\":{\"i\":99},\"Showed200PointUnlockScreen\":{\"i\":2}");
+            Manager.AddScore(400);
+            Die();
+            Assert.Equal(new[] { 1, 1, 1, 1 }, new[] { "Skintrol", "Skincrown", "Skinevilrobot", "Skintiredrobot" }.Select(k => PlayerPrefs.GetInt(k)));
+            Assert.Equal(5, PlayerPrefs.GetInt("totalPurchasedSkin"));
+            Assert.Equal(0, PlayerPrefs.GetInt("Showed200PointUnlockScreen"));
+            Do("ScoreScript.RestartScene", "wait 0.1");
+            Manager.AddScore(400);
+            Die();
+            Assert.Equal(5, PlayerPrefs.GetInt("totalPurchasedSkin"));
+            Do("QUIT.Quit", "wait 0.1");
+            Assert.Equal("You got 200 points and unlocked Trol!", Find<UnlockedCosmeticScreen>().GetComponentInChildren<TextMeshProUGUI>().text);
+        }
+
+        [Fact]
+        public void EquippedCosmeticsDressThePlayerAndScene()
+        {
+            PlayEndless(",\"equippedSkin\":{\"i\":1},\"equippedBackground\":{\"i\":1}");
+            var animator = Player.GetComponent<Animator>();
+            Assert.True(animator.enabled);
+            Assert.Equal("robot", animator.state);
+            Assert.Equal(new[] { "lab-extra1", "lab-extra2", "lab-extra3" }, new[] { "Extra1", "Extra2", "Extra3" }.Select(n => GameObject.Find(n).GetComponent<SpriteRenderer>().sprite.name));
+            var music = GameObject.Find("SoundManager").GetComponent<AudioSource>();
+            Assert.True(music.isPlaying);
+            Assert.Equal("lab-music", music.clip.name);
+            Assert.Equal("lab-ambience", GameObject.Find("Ambience").GetComponent<AudioSource>().clip.name);
+            Do("key <Keyboard>/a");
+            Assert.Equal(-1f, Player.transform.localScale.x);
+
+            PlayEndless(",\"equippedSkin\":{\"i\":2}");
+            Assert.False(Player.GetComponent<Animator>().enabled);
+            Assert.Equal("trol", Player.GetComponent<SpriteRenderer>().sprite.name);
+            Do("key <Keyboard>/a");
+            Assert.Equal(1f, Player.transform.localScale.x);
+        }
+
+        [Fact]
+        public void ChosenControlsAreTheOnlyOnesActiveWithSavedLayout()
+        {
+            PlayEndless(",\"controlMethod\":{\"i\":2},\"controls\":{\"i\":2},\"UISize\":{\"f\":1.2},\"UIOpacity\":{\"f\":0.3}");
+            Assert.Equal((false, false, true), (Active("TiltControls"), Active("JoystickControls"), Active("DpadControls")));
+            Assert.True(Active("DpadLayout2(Clone)"));
+            Assert.False(Active("DpadLayout1(Clone)"));
+            Assert.Equal(0.3f, GameObject.Find("Left").GetComponent<UnityEngine.UI.Image>().color.a);
+            Assert.Equal(1.2f, GameObject.Find("LeftButtons").transform.localScale.x);
+            Do("DpadInput.RightDown", "wait 0.2");
+            Assert.True(Player.transform.position.x > 0.5f);
+            Do("DpadInput.RightUp", "DpadInput.LeftDown", "wait 0.05");
+            Assert.True(Player.GetComponent<Rigidbody2D>().velocity.x < 0);
+        }
+
+        [Fact]
+        public void CatchingDodgingAndHealingFollowTheRules()
+        {
+            PlayEndless();
+            Manager.Timer = 15;
+            Do("wait 0.02");
+            Assert.Equal(2.75f, Manager.gameSpeed, 1);
+            Spawn("Dodskalle", Player.transform.position);
+            Do("wait 0.1");
+            Assert.Equal(1, Manager.Score);
+            Assert.Equal("Score: 1", Text("ScoreText"));
+
+            GameObject falling = Spawn("Dodskalle", new Vector2(4, 0));
+            Assert.Equal(-2.75f, falling.GetComponent<Rigidbody2D>().velocity.y, 1);
+            Engine.RunUntil(() => !falling);
+            Assert.Equal(2, Manager.HealthSystem.GetHP());
+            Assert.True(Active("DamageFlash(Clone)"));
+            Assert.True(Manager.invicibilityFrame);
+            Assert.Equal("emptyHeart", GameObject.Find("Hearts").GetComponentsInChildren()[2].sprite.name);
+            Spawn("Lakrits", Player.transform.position);
+            Do("wait 0.1");
+            Assert.Equal(2, Manager.HealthSystem.GetHP());
+            Do("wait 3");
+            Assert.False(Manager.invicibilityFrame);
+            Spawn("Lakrits", Player.transform.position);
+            Do("wait 0.1");
+            Assert.Equal("Health: 1", Text("HealthCounter"));
+
+            Spawn("heal", Player.transform.position);
+            Spawn("heal", Player.transform.position + new Vector3(0, 0.2f));
+            Spawn("heal", Player.transform.position + new Vector3(0, 0.4f));
+            Do("wait 0.1");
+            Assert.Equal(4, Manager.HealthSystem.GetHP());
+            Assert.Equal(4, GameObject.Find("Hearts").GetComponentsInChildren().Length);
+
+            GameObject score = Spawn("Dodskalle", new Vector2(-3, 3));
+            Spawn("Lakrits", new Vector2(-3, 3.2f));
+            Do("wait 0.1");
+            Assert.False(score);
+            Assert.Equal(4, Manager.HealthSystem.GetHP());
+        }
+
+        [Fact]
+        public void LosingAllHealthEndsTheRun()
+        {
+            PlayEndless();
+            Die();
+            Assert.True(Manager.GameOver);
+            Assert.Null(GameObject.FindGameObjectWithTag("Player"));
+            Assert.True(Active("PlayerExplosionEffect(Clone)"));
+            Assert.False(Active("ScoreText") || Active("HealthCounter"));
+            Assert.True(Active("DeathScreen"));
+            Assert.False(Active("GameGUI"));
+        }
+
+        [Fact]
+        public void KeyboardTiltJoystickAndJumpMoveThePlayer()
+        {
+            PlayEndless(",\"controlMethod\":{\"i\":1}");
+            Manager.Timer = 0;
+            Do("wait 0.02");
+            float speed = Manager.gameSpeed * 2f;
+            UnityEngine.InputSystem.InputAction.Press("<Keyboard>/d");
+            Assert.Equal(speed, Player.GetComponent<Rigidbody2D>().velocity.x, 1);
+            Do("release <Keyboard>/d", "key <Keyboard>/space", "wait 0.05");
+            Assert.True(Player.GetComponent<Rigidbody2D>().velocity.y > 0);
+            Do("key <Keyboard>/space");
+            Do("wait 1");
+            Assert.Equal(1, Manager.jumps);
+
+            Do("touch down 300 300", "touch drag 350 300");
+            Assert.Equal(1f, Player.GetComponent<Rigidbody2D>().velocity.x / (Manager.gameSpeed * 2f), 1);
+            Do("touch drag 320 300");
+            Assert.Equal(0.4f, Player.GetComponent<Rigidbody2D>().velocity.x / (Manager.gameSpeed * 2f), 1);
+            Do("touch up 320 300");
+            Assert.Equal(0f, Player.GetComponent<Rigidbody2D>().velocity.x);
+            Die();
+            Assert.Equal(1, PlayerPrefs.GetInt("totalJumps"));
+
+            PlayEndless(",\"CalibratedTilt\":{\"f\":0.1},\"tiltSensitivity\":{\"f\":4}");
+            Do("tilt 0.2");
+            Assert.Equal(0.4f, Player.GetComponent<Rigidbody2D>().velocity.x / (Manager.gameSpeed * 2f), 1);
+            Do("tilt 0.9");
+            Assert.Equal(1f, Player.GetComponent<Rigidbody2D>().velocity.x / (Manager.gameSpeed * 2f), 1);
+        }
+    }
+
+    public class GameEffectTests
+    {
+        static T Effect<T>() where T : UnityEngine.Rendering.VolumeComponent
+        {
+            GameObject.Find("Global Volume").GetComponent<UnityEngine.Rendering.Volume>().profile.TryGet(out T c);
+            return c;
+        }
+
+        [Fact]
+        public void WipeClearsFallingObjectsWithTheirEffects()
+        {
+            PlayEndless(",\"money\":{\"i\":5}");
+            Spawn("Dodskalle", new Vector2(3, 3));
+            Spawn("heal", new Vector2(-3, 3));
+            Spawn("Lakrits", new Vector2(-3, 0));
+            GameObject rgbEffect = null;
+            Do("key <Keyboard>/e");
+            Assert.Equal(2, Manager.wipes);
+            Assert.Equal(1, Manager.Score);
+            Assert.Equal(4, Manager.HealthSystem.GetHP());
+            Assert.Empty(Object.FindObjectsOfType<FallingObjects.CandyBehaviour>());
+            Do("wait 0.3");
+            Spawn("rgb", new Vector2(3, 3));
+            Do("WipeManager.UserWipe", "wait 0.05");
+            rgbEffect = GameObject.FindGameObjectWithTag("RGBEffect");
+            Assert.NotNull(rgbEffect);
+            Do("wait 1.1");
+            GameObject coin = Object.FindObjectsOfType<Coin>().Single().gameObject;
+            Spawn("slowmo", new Vector2(3, 3));
+            Do("WipeManager.UserWipe", "wait 0.3");
+            Assert.Equal(6, PlayerPrefs.GetInt("money"));
+            Assert.True(Time.timeScale < 1);
+            Assert.Equal(0, Manager.wipes);
+            Do("WipeManager.UserWipe");
+            Assert.Equal(0, Manager.wipes);
+        }
+
+        [Fact]
+        public void SlowMotionEasesTimeAndEffectsFollow()
+        {
+            PlayEndless();
+            Manager.HitSlowMO();
+            Assert.True(Engine.RunUntil(() => Time.timeScale <= 0.651f, 6));
+            Assert.Equal(1.2f - 0.65f, Effect<UnityEngine.Rendering.Universal.ChromaticAberration>().intensity.value, 2);
+            Assert.Equal(0.75f - 0.65f, Effect<UnityEngine.Rendering.Universal.Vignette>().intensity.value, 2);
+            Assert.Equal(-0.35f, Effect<UnityEngine.Rendering.Universal.LensDistortion>().intensity.value, 2);
+            Assert.Equal(0.65f, SoundManager.audioMixer.values["pitch"], 2);
+            Assert.Equal(-0.65f, GameObject.Find("SlowMoVignette").GetComponent<UnityEngine.UI.Image>().color.a, 2);
+            Assert.True(Engine.RunUntil(() => Time.timeScale == 1f, 10));
+            Assert.Equal(1f, SoundManager.audioMixer.values["pitch"], 3);
+        }
+
+        [Fact]
+        public void StrangeBatteryStartsTheRgbEffectForTenSeconds()
+        {
+            PlayEndless();
+            Spawn("rgb", Player.transform.position);
+            Do("wait 0.05");
+            var music = GameObject.Find("SoundManager").GetComponent<AudioSource>();
+            Assert.Equal("rgb-music", music.clip.name);
+            Assert.True(Manager.DoubleRGB);
+            Spawn("Dodskalle", Player.transform.position);
+            Do("wait 0.05");
+            Assert.Equal(2, Manager.Score);
+            Assert.NotEqual(0f, Effect<UnityEngine.Rendering.Universal.ColorAdjustments>().hueShift.value);
+            float speed = Manager.gameSpeed;
+            Do("wait 2.6");
+            Assert.Equal(2, Object.FindObjectsOfType<Coin>().Length);
+            Engine.RunUntil(() => GameObject.FindGameObjectWithTag("RGBEffect") == null, 20);
+            Assert.Null(GameObject.FindGameObjectWithTag("RGBEffect"));
+            Assert.Equal(0f, Effect<UnityEngine.Rendering.Universal.ColorAdjustments>().hueShift.value);
+            Assert.Equal("bg-music", music.clip.name);
+            Assert.False(Manager.DoubleRGB);
+        }
+
+        [Fact]
+        public void PauseEasesTimeAndOpensSettingsInside()
+        {
+            PlayEndless();
+            Do("key <Keyboard>/escape", "wait 0.5");
+            Assert.Equal(0f, Time.timeScale);
+            Assert.True(Active("PauseMenuUI"));
+            Assert.False(GameObject.Find("SoundManager").GetComponent<AudioSource>().isPlaying);
+            Do("PauseMenu.OpenSettings");
+            Assert.True(Active("Settings(Clone)"));
+            Do("key <Keyboard>/escape");
+            Assert.False(Active("Settings(Clone)"));
+            Assert.True(Active("PauseMenuUI"));
+            Do("key <Keyboard>/escape", "wait 4");
+            Assert.Equal(1f, Time.timeScale);
+            Assert.False(Active("PauseMenuUI"));
+            Assert.True(GameObject.Find("SoundManager").GetComponent<AudioSource>().isPlaying);
+
+            Do("PauseMenu.PauseGame", "wait 0.5", "PauseMenu.OpenSettings");
+            GameObject.Find("Configure").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+            Do("key <Keyboard>/escape");
+            Assert.False(Active("TiltConfiguration"));
+            Assert.True(Active("Settings(Clone)"));
+            Do("PauseMenu.Resume", "wait 4");
+            Die();
+            Do("key <Keyboard>/escape", "wait 0.5");
+            Assert.False(Active("PauseMenuUI"));
+        }
+
+        static void Die()
+        {
+            for (int i = 0; i < 3; i++) { Manager.invicibilityFrame = false; Manager.HealthSystem.TakeDamage(1); }
+            Do("wait 0.1");
+        }
+
+        [Fact]
+        public void GameOverPaysCoinsAndSavesTheRun()
+        {
+            PlayEndless(",\"money\":{\"i\":7},\"HighScore\":{\"f\":20}");
+            Do("wait 3.1");
+            Assert.Equal(1, PlayerPrefs.GetInt("plays"));
+            Manager.AddScore(25);
+            Assert.Equal("Highscore:20", Text("Highscore"));
+            Manager.jumps = 4;
+            Die();
+            Assert.Equal("You got 25 points and 2 coins!", Text("DeathScore"));
+            Assert.Equal(9, PlayerPrefs.GetInt("money"));
+            Assert.Equal(25f, PlayerPrefs.GetFloat("HighScore"));
+            Assert.Equal((2, 4, 2), (PlayerPrefs.GetInt("deaths"), PlayerPrefs.GetInt("totalJumps"), PlayerPrefs.GetInt("totalMoney")));
+            Assert.True(PlayerPrefs.GetFloat("playTime") > 3);
+            Assert.True(Time.timeScale < 0.8f);
+
+            Assert.True(Engine.RunUntil(() => Active("AdButton"), 2));
+            GameObject.Find("AdButton").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+            Do("wait 0.1");
+            Assert.Equal(11, PlayerPrefs.GetInt("money"));
+            Assert.Equal("You got 25 points and 4 coins!", Text("DeathScore"));
+            Assert.Equal("11", Text("Money"));
+            Assert.Contains("WatchedAd", GameObject.Find("Money").GetComponent<Animator>().triggers);
+        }
+
+        [Fact]
+        public void FirstRunShowsFirstTimeScreenAndTutorial()
+        {
+            Launch();
+            Do("MainMenu.ClickEndless", "PlayEndless.Play", "wait 1");
+            GameObject.Find("FoodSpawner").GetComponent<FallingObjects.FoodSpawner>().enabled = false;
+            Assert.Equal(0f, Time.timeScale);
+            Assert.True(Active("FirstTimeScreen"));
+            Do("FirstTime.RemoveAnimation", "FirstTime.Close", "wait 0.5");
+            Assert.Null(GameObject.Find("FirstTimeScreen"));
+            Assert.Equal(1f, Time.timeScale);
+            Assert.True(Manager.tutorial);
+            float start = Time.time;
+            foreach (var (text, at) in new[] { ("TiltAnimation", 1f), ("TutorialText1", 4f), ("TutorialText2", 11f), ("TutorialText3", 17f), ("HaveFunText", 25f) })
+            {
+                Assert.True(Engine.RunUntil(() => Active(text), 30));
+                Assert.Equal(at, Time.time - start + 0.5f, 0);
+                if (text == "TutorialText2")
+                {
+                    Do("key <Keyboard>/escape", "wait 0.5");
+                    Assert.False(Active("PauseMenuUI"));
+                }
+            }
+            Assert.False(Manager.tutorial);
+            Die();
+            Assert.False(Active("TiltAnimation") || Active("HaveFunText"));
+        }
+
+        [Fact]
+        public void PlatformerMovesJumpsAndSpawnsPlatforms()
+        {
+            Launch();
+            Do("MainMenu.ClickEndless", "PlayPlatformer.Play", "wait 0.5", "key <Keyboard>/d", "wait 1", "release <Keyboard>/d");
+            Assert.Equal(5f, Player.transform.position.x, 0);
+            Do("key <Keyboard>/space", "wait 0.2");
+            Assert.True(Player.transform.position.y > -3.9f);
+            Do("wait 3");
+            Assert.True(Player.transform.position.y < -3.9f);
+            GameObject[] platforms = Object.FindObjectsOfType<Rigidbody2D>().Where(r => r.name.StartsWith("Platform")).Select(r => r.gameObject).ToArray();
+            Assert.Equal(2, platforms.Length);
+            Assert.True(platforms.All(p => p.transform.position.x < 10));
+            Do("wait 20");
+            Assert.True(Object.FindObjectsOfType<VelocityLeft>().Length <= 7);
+        }
+    }
+
+    static class HeartLookup
+    {
+        public static UnityEngine.UI.Image[] GetComponentsInChildren(this GameObject hearts)
+            => Enumerable.Range(0, hearts.transform.GetChild(0).childCount).Select(i => hearts.transform.GetChild(0).GetChild(i).GetComponent<UnityEngine.UI.Image>()).ToArray();
+    }
+}
