@@ -359,6 +359,40 @@ namespace Tests
         }
     }
 
+    public class GameScreenTests
+    {
+        [Fact]
+        public void CameraLabelShakeBarrierAndHighscore()
+        {
+            PlayEndless(",\"HighScore\":{\"f\":1}");
+            Assert.Equal(5f, Camera.main.orthographicSize);
+            Player.transform.position = new Vector3(1, -4);
+            Do("wait 0.05");
+            Assert.Equal(new Vector2(640 + 72, 360 - 288), (Vector2)GameObject.Find("PlayerLabel").transform.position);
+            Do("shake.CamShake");
+            Assert.Contains("shake", Camera.main.GetComponent<Animator>().triggers);
+
+            var log = new System.IO.StringWriter();
+            System.Console.SetOut(log);
+            Debug.quiet = false;
+            Player.transform.position = new Vector3(0, -9);
+            Do("wait 0.1");
+            Debug.quiet = true;
+            System.Console.SetOut(new System.IO.StreamWriter(System.Console.OpenStandardOutput()) { AutoFlush = true });
+            Assert.Contains("You lost!", log.ToString());
+
+            Manager.AddScore(2);
+            Manager.SetHighscore();
+            Assert.Equal("Highscore:2", Text("Highscore"));
+            Spawn("heal", new Vector2(3, -4.1f));
+            Do("wait 0.1");
+            GameObject effect = GameObject.Find("Explosion(Clone)");
+            Assert.True(effect);
+            Do("wait 1.1");
+            Assert.False(effect);
+        }
+    }
+
     static class HeartLookup
     {
         public static UnityEngine.UI.Image[] GetComponentsInChildren(this GameObject hearts)
