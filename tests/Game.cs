@@ -17,17 +17,16 @@ namespace Tests
             string prefs = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N") + ".json");
             Environment.SetEnvironmentVariable("UNITY_PLAYERPREFS", prefs);
             before?.Invoke(prefs);
+            Relaunch();
+        }
+
+        /// Restarts the game on the same save file, its static state as a new process has it.
+        public static void Relaunch()
+        {
             Server.ApiClient.loggedIn = false;
             Server.ApiClient.session = null;
             PauseMenu.GameIsPaused = false;
             Debug.quiet = true;
-            Program.Launch();
-            Engine.Run(0.2f);
-        }
-
-        /// Restarts the game on the same save file.
-        public static void Relaunch()
-        {
             Program.Launch();
             Engine.Run(0.2f);
         }

@@ -1,0 +1,205 @@
+using System;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using Server;
+using TMPro;
+using UnityEngine;
+using Xunit;
+using static Tests.Game;
+
+namespace Tests
+{
+    /// The server stand-in on a free loopback port, with the game's hosts mapped to it.
+    public sealed class Online : IDisposable
+    {
+        public readonly GameServer.Server Server;
+        public readonly string Url;
+
+        public Online()
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            Url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            Server = new GameServer.Server(Url);
+            Server.Start();
+            Environment.SetEnvironmentVariable("UNITY_HOSTMAP", $"api.game.example={Url},dreamlo.com={Url}");
+        }
+
+        public string Code => Server.Mail.Last().Split(' ').Last();
+
+        /// Reads the server directly, as a check from outside the game.
+        public string Get(string path) => new System.Net.Http.HttpClient().GetStringAsync(Url + "/api/v1/" + path).Result;
+
+        public void Dispose() => Server.Stop();
+
+        public static void Until(Func<bool> condition) => Assert.True(Engine.RunUntil(condition, 10));
+
+        public static void Register(string name, string email, string password)
+        {
+            Do("MainMenu.OpenAccountPage", "AccountPageUI.GoToRegistration", "set RegistrationPageUI.usernameField " + name,
+                "set RegistrationPageUI.emailField " + email, "set RegistrationPageUI.passwordField " + password, "RegistrationPageUI.PressRegister");
+            Until(() => ApiClient.loggedIn && Active("ProfileUsername") && Text("ProfileUsername") == name);
+        }
+    }
+
+    public class OnlineTests
+    {
+        [Fact]
+        public void AccountRegisterLogOutLogInAndAutoLogin()
+        {
+            using var online = new Online();
+            Launch();
+            Online.Register("alice", "a@x.org", "pw1");
+            Assert.True(Active("MyAccountPage"));
+            Do("ProfileViewer.LogOut");
+            Online.Until(() => Active("LoginPage"));
+            Assert.False(ApiClient.loggedIn);
+
+            Do("set LoginPageUI.emailField a@x.org", "set LoginPageUI.passwordField wrong", "LoginPageUI.PressLogIn");
+            Online.Until(() => Text("LoginError") == "Wrong email or password.");
+            Do("set LoginPageUI.passwordField pw1", "LoginPageUI.PressLogIn");
+            Online.Until(() => ApiClient.loggedIn && Active("MyAccountPage"));
+
+            Relaunch();
+            Online.Until(() => ApiClient.loggedIn);
+            Assert.Equal("alice", ApiClient.session.User.Username);
+            online.Server.Stop();
+            using var other = new Online();
+            Relaunch();
+            Online.Until(() => !PlayerPrefs.HasKey("password"));
+            Assert.False(ApiClient.loggedIn);
+        }
+
+        [Fact]
+        public void RegistrationErrorsAndPasswordReset()
+        {
+            using var online = new Online();
+            Launch();
+            Online.Register("alice", "a@x.org", "pw1");
+            Do("ProfileViewer.LogOut");
+            Online.Until(() => Active("LoginPage"));
+            Do("AccountPageUI.GoToRegistration", "set RegistrationPageUI.usernameField bob", "set RegistrationPageUI.emailField a@x.org",
+                "set RegistrationPageUI.passwordField pw", "RegistrationPageUI.PressRegister");
+            Online.Until(() => Text("RegisterError") == "Email is already in use.");
+
+            Do("AccountPageUI.GoToPasswordReset", "set ResetPasswordPageUI.emailInput a@x.org", "ResetPasswordPageUI.PressNext");
+            Online.Until(() => Active("ResetPasswordScreen"));
+            Assert.Equal("Password code sent to a@x.org", Text("ResetEmailSent"));
+            Do("set ResetPasswordPageUI.passwordCodeInput 1", "set ResetPasswordPageUI.passwordInput pw2", "ResetPasswordPageUI.PressFinish");
+            Online.Until(() => Text("ResetPasswordError") == "Invalid Password Code.");
+            Do("set ResetPasswordPageUI.passwordCodeInput " + online.Code, "ResetPasswordPageUI.PressFinish");
+            Online.Until(() => Active("LoginPage"));
+            Do("set LoginPageUI.emailField a@x.org", "set LoginPageUI.passwordField pw2", "LoginPageUI.PressLogIn");
+            Online.Until(() => ApiClient.loggedIn);
+
+            var password = GameObject.Find("LoginPassword");
+            Assert.Null(password);
+            Do("ProfileViewer.LogOut");
+            Online.Until(() => Active("LoginPage"));
+            var field = GameObject.Find("LoginPassword").GetComponent<TMP_InputField>();
+            Assert.Equal(TMP_InputField.ContentType.Password, field.contentType);
+            GameObject.Find("LoginPasswordVisible").GetComponent<UnityEngine.UI.Toggle>().isOn = true;
+            Assert.Equal(TMP_InputField.ContentType.Standard, field.contentType);
+        }
+
+        [Fact]
+        public void AccountSettingsChangeUsernameEmailAndRemove()
+        {
+            using var online = new Online();
+            Launch();
+            Online.Register("alice", "a@x.org", "pw1");
+            Do("ProfileViewer.AccountSettings", "AccountSettingsUI.GoToSetUsernamePage", "set SetUsernameUI.usernameInput alicia", "SetUsernameUI.PressSetUsername");
+            Online.Until(() => Active("AccountSettingsSelector"));
+            Assert.Equal("alicia", ApiClient.session.User.Username);
+
+            Do("AccountSettingsUI.GoToSetEmailPage", "SetEmailUI.PressSendEmailSession");
+            Online.Until(() => Active("EnterNewEmailPage"));
+            Assert.Equal("Email code sent to a@x.org", Text("EmailSent"));
+            Do("set SetEmailUI.emailCodeInput 0", "set SetEmailUI.newEmailInput b@x.org", "SetEmailUI.PressChangeEmailButton");
+            Online.Until(() => Text("SetEmailError") == "Invalid Email Code.");
+            Do("set SetEmailUI.emailCodeInput " + online.Code, "SetEmailUI.PressChangeEmailButton");
+            Online.Until(() => Active("AccountSettingsSelector"));
+            Assert.Equal("b@x.org", PlayerPrefs.GetString("email"));
+
+            Do("AccountSettingsUI.GoToRemoveAccountPage", "RemoveAccountUI.PressSendRemovalSession");
+            Online.Until(() => Active("FinishRemovalPage"));
+            Assert.EndsWith("removal code " + online.Code, online.Server.Mail.Last());
+            Do("set RemoveAccountUI.removalCodeInput " + online.Code, "RemoveAccountUI.PressRemoveAccount");
+            Online.Until(() => Active("LoginPage"));
+            Assert.False(ApiClient.loggedIn);
+            Do("set LoginPageUI.emailField b@x.org", "set LoginPageUI.passwordField pw1", "LoginPageUI.PressLogIn");
+            Online.Until(() => Text("LoginError") == "Wrong email or password.");
+        }
+
+        [Fact]
+        public void RunsReachTheLeaderboardAndProfiles()
+        {
+            using var online = new Online();
+            Launch(p => System.IO.File.WriteAllText(p, "{\"starts\":{\"i\":1},\"deaths\":{\"i\":1},\"hasPlayedTutorial\":{\"i\":1},\"Skinrobot\":{\"i\":1}}"));
+            Online.Register("bob", "b@x.org", "pw");
+            Do("ProfileViewer.LogOut");
+            Online.Until(() => Active("LoginPage"));
+            Online.Register("alice", "a@x.org", "pw");
+            Do("MainMenu.BackToMainMenu", "MainMenu.OpenSkins", "CosmeticUIButtons.PageChange 1");
+            GameObject.Find("SkinEquip").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+            Online.Until(() => online.Get("users/id/" + ApiClient.session.User.Id).Contains("\"SelectedSkin\":1"));
+            for (int score = 0; score < 61; score++) ApiClient.CreateLeaderboardEntry(score, 10);
+            Online.Until(() => online.Get("leaderboard?count=1").Contains("\"Count\":61"));
+
+            Do("MainMenu.BackToMainMenu", "MainMenu.ClickEndless", "PlayEndless.Play");
+            GameObject.Find("FoodSpawner").GetComponent<FallingObjects.FoodSpawner>().enabled = false;
+            Manager.AddScore(99);
+            Manager.Timer = 75;
+            for (int i = 0; i < 3; i++) { Manager.invicibilityFrame = false; Manager.HealthSystem.TakeDamage(1); }
+            Online.Until(() => Active("LeaderboardName1") && Text("LeaderboardName1") == "alice" && Text("LeaderboardScore1") == "99");
+            Assert.Contains("\"TotalDeaths\":2", online.Get("users/id/" + ApiClient.session.User.Id));
+            Assert.False(Active("LeaderboardProfile2"));
+
+            Do("QUIT.Quit", "wait 0.1", "MainMenu.ClickEndless");
+            Online.Until(() => Active("LeaderboardProfile1"));
+            Do("LeaderboardUI.CheckProfile 1");
+            Online.Until(() => Active("ProfileUsername") && Text("ProfileUsername") == "alice" && Text("ProfileScoreList") != "");
+            Assert.Equal("robot", GameObject.Find("ProfileSkinImage").GetComponent<UnityEngine.UI.Image>().sprite.name);
+            Assert.Equal("2", Text("ProfileDeaths"));
+            Assert.StartsWith("99\n", Text("ProfileScoreList"));
+            Assert.Matches("^[0-9]s ago\n", Text("ProfileDateList"));
+            Assert.Equal(60, Text("ProfileScoreList").Split('\n', StringSplitOptions.RemoveEmptyEntries).Length);
+            Do("ProfileScoresViewer.PressMore");
+            Online.Until(() => Text("ProfileScoreList").Split('\n', StringSplitOptions.RemoveEmptyEntries).Length == 62);
+            Assert.False(Active("ProfileMore"));
+            Do("ProfileViewer.PressBack");
+            Assert.Null(Find<ProfileViewer>());
+
+            Do("LeaderboardUI.ViewMore");
+            Online.Until(() => Find<FullLeaderboardRow>() != null);
+            var rows = UnityEngine.Object.FindObjectsOfType<FullLeaderboardRow>();
+            Assert.Single(rows);
+            Assert.Equal(new[] { "1", "alice", "99", "1:15" }, new[] { "Placing", "RowUsername", "RowScore", "RowTime" }.Select(Text));
+            Assert.Matches("^[0-9]s ago$", Text("RowDate"));
+            Assert.False(Active("FullLeaderboardMore(Clone)"));
+            Do("FullLeaderboardRow.CheckProfile");
+            Online.Until(() => Active("ProfileUsername"));
+            Do("ProfileViewer.PressBack", "FullLeaderboard.PressBack");
+            Assert.Null(Find<FullLeaderboard>());
+        }
+
+        [Fact]
+        public void OldHighscoresUploadABeatenScoreUnderTheTypedName()
+        {
+            using var online = new Online();
+            Launch(p => System.IO.File.WriteAllText(p, "{\"starts\":{\"i\":1},\"deaths\":{\"i\":1},\"hasPlayedTutorial\":{\"i\":1},\"HighScore\":{\"f\":5}}"));
+            Do("MainMenu.ClickEndless", "set Username.usernameText Carol Ann");
+            Assert.Equal("carol ann", PlayerPrefs.GetString("username"));
+            Do("PlayEndless.Play");
+            GameObject.Find("FoodSpawner").GetComponent<FallingObjects.FoodSpawner>().enabled = false;
+            Manager.AddScore(12);
+            for (int i = 0; i < 3; i++) { Manager.invicibilityFrame = false; Manager.HealthSystem.TakeDamage(1); }
+            Do("wait 0.5", "QUIT.Quit", "wait 0.1", "MainMenu.ClickEndless");
+            Online.Until(() => Text("HighscoreName1") == "1. carol ann");
+            Assert.Equal("12", Text("HighscoreScore1"));
+            Assert.Equal("2. Fetching...", Text("HighscoreName2"));
+        }
+    }
+}
