@@ -219,7 +219,7 @@ namespace Host
             firstTime.AddComponent<Animator>();
             var first = canvas.Add<FirstTime>("FirstTimeScreen", firstTime, "FirstTimeScreenP2", UI("FirstTimeScreenP2", canvas, false));
             Button("Close", firstTime, first, "Close");
-            Obj("PermSlowMo", null, null, false).AddComponent<PermSlowMo>();
+            Obj("PermSlowMo").AddComponent<PermSlowMo>().enabled = false;
         }
     }
 }

@@ -56,6 +56,18 @@ namespace Tests
             foreach (string c in commands) Commands.Run(c);
         }
 
+        /// What the game prints on the console while the action runs.
+        public static string Printed(Action action)
+        {
+            var log = new StringWriter();
+            TextWriter out_ = Console.Out;
+            Console.SetOut(log);
+            Debug.quiet = false;
+            try { action(); }
+            finally { Debug.quiet = true; Console.SetOut(out_); }
+            return log.ToString();
+        }
+
         public static T Find<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectOfType<T>();
 
         public static string Text(string name) => GameObject.Find(name).GetComponent<TMPro.TextMeshProUGUI>().text;

@@ -24,6 +24,7 @@ namespace Tests
         {
             PlayEndless();
             Assert.Equal("Endless", SceneManager.GetActiveScene().name);
+            Assert.Equal(SleepTimeout.NeverSleep, Screen.sleepTimeout);
             GameManager first = Manager;
             Do("key <Keyboard>/escape", "wait 0.5", "PauseMenu.YesRestart", "wait 0.1");
             Assert.NotSame(first, Manager);
@@ -33,6 +34,7 @@ namespace Tests
             Assert.False(Manager.GameOver);
             Do("key <Keyboard>/escape", "wait 0.5", "PauseMenu.YesQuit", "wait 0.1");
             Assert.Equal(0, SceneManager.GetActiveScene().buildIndex);
+            Assert.Equal(SleepTimeout.SystemSetting, Screen.sleepTimeout);
             Assert.Equal(0, Engine.exceptions);
         }
 
@@ -210,8 +212,11 @@ namespace Tests
             Assert.Equal(6, PlayerPrefs.GetInt("money"));
             Assert.True(Time.timeScale < 1);
             Assert.Equal(0, Manager.wipes);
+            Manager.wipes = 1;
+            Time.timeScale = 0;
             Do("WipeManager.UserWipe");
             Assert.Equal(0, Manager.wipes);
+            Assert.Null(GameObject.FindGameObjectWithTag("wipe"));
         }
 
         [Fact]
@@ -227,6 +232,9 @@ namespace Tests
             Assert.Equal(-0.65f, GameObject.Find("SlowMoVignette").GetComponent<UnityEngine.UI.Image>().color.a, 2);
             Assert.True(Engine.RunUntil(() => Time.timeScale == 1f, 10));
             Assert.Equal(1f, SoundManager.audioMixer.values["pitch"], 3);
+            GameObject.Find("PermSlowMo").GetComponent<PermSlowMo>().enabled = true;
+            Do("wait 0.05");
+            Assert.Equal(0.5f, Time.timeScale);
         }
 
         [Fact]
@@ -372,14 +380,8 @@ namespace Tests
             Do("shake.CamShake");
             Assert.Contains("shake", Camera.main.GetComponent<Animator>().triggers);
 
-            var log = new System.IO.StringWriter();
-            System.Console.SetOut(log);
-            Debug.quiet = false;
             Player.transform.position = new Vector3(0, -9);
-            Do("wait 0.1");
-            Debug.quiet = true;
-            System.Console.SetOut(new System.IO.StreamWriter(System.Console.OpenStandardOutput()) { AutoFlush = true });
-            Assert.Contains("You lost!", log.ToString());
+            Assert.Contains("You lost!", Printed(() => Do("wait 0.1")));
 
             Manager.AddScore(2);
             Manager.SetHighscore();

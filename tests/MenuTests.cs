@@ -49,6 +49,9 @@ namespace Tests
             GameObject settings = GameObject.Find("Settings(Clone)");
             Do("Settings.SaveSettings", "MainMenu.OpenSettings");
             Assert.Same(settings, GameObject.Find("Settings(Clone)"));
+            Do("MainMenu.BackToMainMenu", "MainMenu.OpenCredits");
+            Assert.Contains("open url: https://game.example/credits", Printed(() => GameObject.Find("Link").GetComponent<UnityEngine.UI.Button>().onClick.Invoke()));
+            Assert.Contains("open url: https://game.example/", Printed(() => Do("MainMenu.OpenLink https://game.example/")));
             Do("MainMenu.BackToMainMenu", "MainMenu.QuitYes");
             Assert.True(Engine.quit);
         }
@@ -132,6 +135,8 @@ namespace Tests
             Assert.True(Active("ResetSaveMenu"));
             Do("Settings.BackToSettings");
             AudioMixer mixer = SoundManager.audioMixer;
+            Do("set Settings.windowMode 1");
+            Assert.True(Screen.fullScreen);
             Do("set Settings.music -40", "set Settings.sfx -20", "set Settings.renderScale 0.8", "set Settings.fpsCap 6", "set Settings.showFPSToggle true");
             mixer.GetFloat("musicvolume", out float music);
             mixer.GetFloat("sfxvolume", out float sfx);
@@ -230,6 +235,12 @@ namespace Tests
             Assert.Equal(0.05f, panel.anchorMin.x, 3);
             Assert.Equal(0.95f, panel.anchorMax.x, 3);
             Assert.Equal(10f, ((RectTransform)GameObject.Find("Money").transform).sizeDelta.x);
+            Do("MainMenu.OpenSettings", "set Settings.showFPSToggle true", "Settings.SaveSettings", "wait 0.5");
+            Assert.Equal("240", Text("FPSCounter"));
+            Do("MainMenu.OpenSkins");
+            ((RectTransform)GameObject.Find("CustomizationScreen").transform).sizeDelta = new Vector2(800, 500);
+            Do("wait 0.05");
+            Assert.Equal(500f, ((RectTransform)GameObject.Find("BackgroundPreview").transform).sizeDelta.y);
         }
     }
 

@@ -34,6 +34,22 @@ namespace Tests
 
         public void Dispose() => Server.Stop();
 
+        /// A player made straight on the server, with one run of the given score.
+        public void Seed(string name, int score, int skin)
+        {
+            var http = new System.Net.Http.HttpClient();
+            string Post(string path, string json, string auth = null)
+            {
+                var message = new System.Net.Http.HttpRequestMessage(System.Net.Http.HttpMethod.Post, Url + "/api/v1/" + path) { Content = new System.Net.Http.StringContent(json) };
+                if (auth != null) message.Headers.Add("Authorization", auth);
+                return http.Send(message).Content.ReadAsStringAsync().Result;
+            }
+            Post("account/register", $"{{\"Username\":\"{name}\",\"Email\":\"{name}@x.org\",\"PasswordSha512\":\"h\"}}");
+            string session = System.Text.Json.Nodes.JsonNode.Parse(Post("account/logIn", $"{{\"Email\":\"{name}@x.org\",\"PasswordSha512\":\"h\"}}"))["Id"].ToString();
+            Post("skins/set", $"{{\"SelectedSkin\":{skin}}}", session);
+            Post("leaderboard/create", $"{{\"Score\":{score},\"Time\":30}}", session);
+        }
+
         public static void Until(Func<bool> condition) => Assert.True(Engine.RunUntil(condition, 10));
 
         public static void Register(string name, string email, string password)
@@ -186,10 +202,38 @@ namespace Tests
         }
 
         [Fact]
+        public void FullLeaderboardPagesSixtyAtATime()
+        {
+            using var online = new Online();
+            for (int i = 0; i < 61; i++) online.Seed("p" + i, i, i == 60 ? 99 : 1);
+            Launch();
+            Do("MainMenu.ClickEndless");
+            Online.Until(() => Active("LeaderboardName5") && Text("LeaderboardName5") == "p56");
+            Assert.True(Active("LeaderboardProfile5"));
+            Do("LeaderboardUI.CheckProfile 1");
+            Online.Until(() => Active("ProfileUsername") && Text("ProfileUsername") == "p60");
+            Assert.Equal("idle", GameObject.Find("ProfileSkinImage").GetComponent<UnityEngine.UI.Image>().sprite.name);
+            Do("ProfileViewer.PressBack", "LeaderboardUI.ViewMore");
+            Online.Until(() => UnityEngine.Object.FindObjectsOfType<FullLeaderboardRow>().Length == 60);
+            Assert.True(Active("FullLeaderboardMore(Clone)"));
+            Do("FullLeaderboardMoreButton.Click");
+            Online.Until(() => UnityEngine.Object.FindObjectsOfType<FullLeaderboardRow>().Length == 61);
+            Assert.False(Active("FullLeaderboardMore(Clone)"));
+            FullLeaderboardRow last = UnityEngine.Object.FindObjectsOfType<FullLeaderboardRow>().Last();
+            Assert.Equal("61", last.transform.GetChild(0).GetComponent<TextMeshProUGUI>().text);
+            Assert.Equal("p0", last.transform.GetChild(1).GetComponent<TextMeshProUGUI>().text);
+        }
+
+        [Fact]
         public void OldHighscoresUploadABeatenScoreUnderTheTypedName()
         {
             using var online = new Online();
-            Launch(p => System.IO.File.WriteAllText(p, "{\"starts\":{\"i\":1},\"deaths\":{\"i\":1},\"hasPlayedTutorial\":{\"i\":1},\"HighScore\":{\"f\":5}}"));
+            PlayEndless(",\"HighScore\":{\"f\":5}");
+            Manager.AddScore(8);
+            for (int i = 0; i < 3; i++) { Manager.invicibilityFrame = false; Manager.HealthSystem.TakeDamage(1); }
+            Do("wait 0.5");
+            Assert.Equal("", new System.Net.Http.HttpClient().GetStringAsync(online.Url + "/lb/code/pipe").Result);
+            Do("ScoreScript.RestartScene", "key <Keyboard>/escape", "wait 0.5", "PauseMenu.YesQuit", "wait 0.1");
             Do("MainMenu.ClickEndless", "set Username.usernameText Carol Ann");
             Assert.Equal("carol ann", PlayerPrefs.GetString("username"));
             Do("PlayEndless.Play");
