@@ -51,14 +51,12 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public bool playOnAwake = true, loop;
-        public float volume = 1f, pitch = 1f;
+        public bool playOnAwake = true;
         public Audio.AudioMixerGroup outputAudioMixerGroup;
         public bool isPlaying { get; private set; }
         public AudioClip lastOneShot;
         public int plays;
         public void Play() { isPlaying = true; plays++; }
-        public void Stop() => isPlaying = false;
         public void Pause() => isPlaying = false;
         public void UnPause() { if (clip != null) isPlaying = true; }
         public void PlayOneShot(AudioClip clip) { lastOneShot = clip; plays++; }
@@ -86,7 +84,6 @@ namespace UnityEngine.Video
         public VideoClip clip;
         public bool isPlaying { get; private set; }
         public void Play() => isPlaying = true;
-        public void Stop() => isPlaying = false;
     }
 }
 

@@ -46,7 +46,6 @@ namespace UnityEngine
         public static bool HasKey(string key) => values.ContainsKey(key);
         public static void DeleteKey(string key) { if (values.Remove(key)) Write(); }
         public static void DeleteAll() { values.Clear(); Write(); }
-        public static void Save() { }
     }
 
     public static class JsonUtility
@@ -59,7 +58,6 @@ namespace UnityEngine
             Fill(target, JsonNode.Parse(json) as JsonObject);
             return target;
         }
-        public static void FromJsonOverwrite(string json, object target) => Fill(target, JsonNode.Parse(json) as JsonObject);
 
         static IEnumerable<FieldInfo> Fields(Type type)
         {

@@ -43,7 +43,6 @@ namespace UnityEngine
         {
             if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
             GameObject source = original is Component c ? c.gameObject : original as GameObject;
-            if (source == null) return (T)(Object)Activator.CreateInstance(original.GetType());
             GameObject copy = Cloner.Clone(source, parent);
             if (position.HasValue) copy.transform.position = position.Value;
             if (rotation.HasValue) copy.transform.rotation = rotation.Value;
@@ -76,7 +75,7 @@ namespace UnityEngine
     public sealed class GameObject : Object
     {
         internal List<Component> components = new List<Component>();
-        internal bool activeSelfValue = true, keep, template;
+        internal bool activeSelfValue = true, keep;
         public string tag = "Untagged";
         public int layer;
         public Transform transform { get; internal set; }
@@ -98,7 +97,7 @@ namespace UnityEngine
             get
             {
                 for (Transform t = transform; t != null; t = t.parent)
-                    if (!t.gameObject.activeSelfValue || t.gameObject.template) return false;
+                    if (!t.gameObject.activeSelfValue) return false;
                 return !destroyed;
             }
         }
@@ -162,7 +161,6 @@ namespace UnityEngine
 
         public static GameObject Find(string name) => Engine.Live().FirstOrDefault(g => g.name == name);
         public static GameObject FindGameObjectWithTag(string tag) => Engine.Live().FirstOrDefault(g => g.tag == tag);
-        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
         public static GameObject[] FindGameObjectsWithTag(string tag) => Engine.Live().Where(g => g.tag == tag).ToArray();
     }
 
@@ -197,7 +195,6 @@ namespace UnityEngine
                 }
             }
         }
-        public bool isActiveAndEnabled => enabled && gameObject.activeInHierarchy;
     }
 
     public class MonoBehaviour : Behaviour
@@ -205,15 +202,10 @@ namespace UnityEngine
         internal bool awoken, onEnabled, started;
 
         public void Invoke(string methodName, float time) => Engine.invokes.Add(new Engine.Pending(this, methodName, Time.time + time));
-        public void CancelInvoke() => Engine.invokes.RemoveAll(p => p.owner == this);
-        public void CancelInvoke(string methodName) => Engine.invokes.RemoveAll(p => p.owner == this && p.method == methodName);
-        public bool IsInvoking(string methodName) => Engine.invokes.Any(p => p.owner == this && p.method == methodName);
 
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
         public Coroutine StartCoroutine(string methodName)
             => StartCoroutine((IEnumerator)Engine.FindMethod(GetType(), methodName).Invoke(this, null));
-        public void StopCoroutine(Coroutine routine) => Engine.coroutines.Remove(routine);
-        public void StopAllCoroutines() => Engine.coroutines.RemoveAll(c => c.owner == this);
     }
 
     public class ScriptableObject : Object

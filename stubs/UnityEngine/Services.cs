@@ -8,12 +8,6 @@ namespace UnityEngine.Advertisements
     public enum UnityAdsShowError { NOT_INITIALIZED, NOT_READY, VIDEO_PLAYER_ERROR, INVALID_ARGUMENT, NO_CONNECTION, ALREADY_SHOWING, INTERNAL_ERROR, TIMEOUT, UNKNOWN }
     public enum UnityAdsShowCompletionState { SKIPPED, COMPLETED, UNKNOWN }
 
-    public interface IUnityAdsInitializationListener
-    {
-        void OnInitializationComplete();
-        void OnInitializationFailed(UnityAdsInitializationError error, string message);
-    }
-    public enum UnityAdsInitializationError { UNKNOWN, INTERNAL_ERROR, INVALID_ARGUMENT, AD_BLOCKER_DETECTED }
 
     public interface IUnityAdsLoadListener
     {
@@ -32,14 +26,12 @@ namespace UnityEngine.Advertisements
     public static class Advertisement
     {
         static readonly HashSet<string> loaded = new HashSet<string>();
-        public static bool isInitialized { get; private set; }
-        public static bool testMode { get; private set; }
+        static bool isInitialized;
 
-        public static void Initialize(string gameId, bool testMode = false, IUnityAdsInitializationListener listener = null)
+        /// The service in test mode, as the game initializes it: every load fills.
+        public static void Initialize(string gameId, bool testMode = false)
         {
             isInitialized = true;
-            Advertisement.testMode = testMode;
-            listener?.OnInitializationComplete();
         }
 
         public static void Load(string placementId, IUnityAdsLoadListener listener)

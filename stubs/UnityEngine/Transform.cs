@@ -56,8 +56,7 @@ namespace UnityEngine
     {
         public Vector2 anchoredPosition;
         public Vector2 sizeDelta;
-        public Vector2 anchorMin, anchorMax = Vector2.one, pivot = new Vector2(0.5f, 0.5f);
-        public Rect rect => new Rect(-sizeDelta.x * pivot.x, -sizeDelta.y * pivot.y, sizeDelta.x, sizeDelta.y);
+        public Vector2 anchorMin, anchorMax = Vector2.one;
 
         internal override void CopyFrom(Transform other)
         {
@@ -65,7 +64,7 @@ namespace UnityEngine
             if (other is RectTransform r)
             {
                 anchoredPosition = r.anchoredPosition; sizeDelta = r.sizeDelta;
-                anchorMin = r.anchorMin; anchorMax = r.anchorMax; pivot = r.pivot;
+                anchorMin = r.anchorMin; anchorMax = r.anchorMax;
             }
         }
     }

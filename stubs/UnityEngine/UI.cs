@@ -8,7 +8,6 @@ namespace UnityEngine.Events
 {
     public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
-    public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
 
     /// Persistent calls are those a scene wires (target and method name); a copy maps their targets.
     public abstract class UnityEventBase
@@ -26,7 +25,6 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction> calls = new List<UnityAction>();
         public void AddListener(UnityAction call) => calls.Add(call);
-        public void RemoveListener(UnityAction call) => calls.Remove(call);
         public void Invoke() { InvokePersistent(null); foreach (UnityAction call in calls.ToArray()) call(); }
     }
 
@@ -34,7 +32,6 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
         public void AddListener(UnityAction<T0> call) => calls.Add(call);
-        public void RemoveListener(UnityAction<T0> call) => calls.Remove(call);
         public void Invoke(T0 arg) { InvokePersistent(arg); foreach (UnityAction<T0> call in calls.ToArray()) call(arg); }
     }
 }
