@@ -41,8 +41,13 @@ namespace Tests
         [Fact]
         public void GameOverUnlocksSkinsOnceAndRearmsShownScreens()
         {
-            PlayEndless(",\"totalJumps\":{\"i\":1000},\"deaths\":{\"i\":99},\"Showed200PointUnlockScreen\":{\"i\":2}");
+            PlayEndless(",\"totalJumps\":{\"i\":999},\"deaths\":{\"i\":98},\"Showed200PointUnlockScreen\":{\"i\":2}");
+            Manager.AddScore(199);
+            Die();
+            Assert.Equal(1, PlayerPrefs.GetInt("totalPurchasedSkin"));
+            Do("ScoreScript.RestartScene", "wait 0.1");
             Manager.AddScore(400);
+            Manager.jumps = 1;
             Die();
             Assert.Equal(new[] { 1, 1, 1, 1 }, new[] { "Skintrol", "Skincrown", "Skinevilrobot", "Skintiredrobot" }.Select(k => PlayerPrefs.GetInt(k)));
             Assert.Equal(5, PlayerPrefs.GetInt("totalPurchasedSkin"));
@@ -268,7 +273,10 @@ namespace Tests
             Assert.Equal(0f, Time.timeScale);
             Assert.True(Active("PauseMenuUI"));
             Assert.False(GameObject.Find("SoundManager").GetComponent<AudioSource>().isPlaying);
-            Do("PauseMenu.OpenSettings");
+            Do("PauseMenu.OpenSettings", "set Settings.bloomSlider 0");
+            Assert.False(GameObject.Find("Global Volume").GetComponent<UnityEngine.Rendering.Volume>().enabled);
+            Do("set Settings.bloomSlider 0.4");
+            Assert.Equal(0.4f, Effect<UnityEngine.Rendering.Universal.Bloom>().intensity.value);
             Assert.True(Active("Settings(Clone)"));
             Do("key <Keyboard>/escape");
             Assert.False(Active("Settings(Clone)"));
