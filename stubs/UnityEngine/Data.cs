@@ -81,7 +81,7 @@ namespace UnityEngine
             {
                 case null: return null;
                 case string s: return JsonValue.Create(s);
-                case bool b: return JsonValue.Create(b ? 1 : 0);
+                case bool b: return JsonValue.Create(b);
                 case Enum e: return JsonValue.Create(Convert.ToInt32(e));
                 case float f: return JsonValue.Create(f);
                 case double d: return JsonValue.Create(d);
