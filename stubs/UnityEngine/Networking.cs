@@ -24,12 +24,9 @@ namespace UnityEngine.Networking
     public class DownloadHandler { internal byte[] data = new byte[0]; public string text => Encoding.UTF8.GetString(data); }
     public class DownloadHandlerBuffer : DownloadHandler { }
 
-    public class UnityWebRequestAsyncOperation : AsyncOperation
-    {
-        public UnityWebRequest webRequest { get; internal set; }
-    }
+    public class UnityWebRequestAsyncOperation : AsyncOperation { }
 
-    public class UnityWebRequest : IDisposable
+    public class UnityWebRequest
     {
         public enum Result { InProgress, Success, ConnectionError, ProtocolError, DataProcessingError }
 
@@ -70,7 +67,7 @@ namespace UnityEngine.Networking
 
         public UnityWebRequestAsyncOperation SendWebRequest()
         {
-            operation = new UnityWebRequestAsyncOperation { webRequest = this };
+            operation = new UnityWebRequestAsyncOperation();
             Interlocked.Increment(ref inFlight);
             Task.Run(Send);
             return operation;
@@ -117,7 +114,5 @@ namespace UnityEngine.Networking
             operation.isDone = true;
             Interlocked.Decrement(ref inFlight);
         }
-
-        public void Dispose() { }
     }
 }

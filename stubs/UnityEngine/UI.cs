@@ -94,9 +94,8 @@ namespace TMPro
         public enum ContentType { Standard, Autocorrected, IntegerNumber, DecimalNumber, Alphanumeric, Name, EmailAddress, Password, Pin, Custom }
         public class SubmitEvent : UnityEvent<string> { }
         public SubmitEvent onEndEdit = new SubmitEvent();
-        public SubmitEvent onValueChanged = new SubmitEvent();
         string _text = "";
-        public string text { get => _text; set { if (value == _text) return; _text = value ?? ""; onValueChanged.Invoke(_text); } }
+        public string text { get => _text; set => _text = value ?? ""; }
         public ContentType contentType;
         public bool isFocused { get; private set; }
         public void ActivateInputField() => isFocused = true;
