@@ -49,6 +49,17 @@ namespace Tests
         }
 
         public static GameManager Manager => Find<GameManager>();
+
+        /// Takes the three hits that end a run, past the invincibility each hit gives.
+        public static void Die()
+        {
+            for (int i = 0; i < 3; i++)
+            {
+                Manager.invicibilityFrame = false;
+                Manager.HealthSystem.TakeDamage(1);
+            }
+            Do("wait 0.1");
+        }
         public static GameObject Player => GameObject.FindGameObjectWithTag("Player");
 
         public static void Do(params string[] commands)

@@ -9,16 +9,6 @@ namespace Tests
 {
     public class GameTests
     {
-        static void Die()
-        {
-            for (int i = 0; i < 3; i++)
-            {
-                Manager.invicibilityFrame = false;
-                Manager.HealthSystem.TakeDamage(1);
-            }
-            Do("wait 0.1");
-        }
-
         [Fact]
         public void ScenesLoadAndRestartFresh()
         {
@@ -115,7 +105,7 @@ namespace Tests
             Assert.Equal(2, Manager.HealthSystem.GetHP());
             Assert.True(Active("DamageFlash(Clone)"));
             Assert.True(Manager.invicibilityFrame);
-            Assert.Equal("emptyHeart", GameObject.Find("Hearts").GetComponentsInChildren()[2].sprite.name);
+            Assert.Equal("emptyHeart", GameObject.Find("HeartsLeft").transform.GetChild(2).GetComponent<UnityEngine.UI.Image>().sprite.name);
             Spawn("Lakrits", Player.transform.position);
             Do("wait 0.1");
             Assert.Equal(2, Manager.HealthSystem.GetHP());
@@ -130,7 +120,7 @@ namespace Tests
             Spawn("heal", Player.transform.position + new Vector3(0, 0.4f));
             Do("wait 0.1");
             Assert.Equal(4, Manager.HealthSystem.GetHP());
-            Assert.Equal(4, GameObject.Find("Hearts").GetComponentsInChildren().Length);
+            Assert.Equal(4, GameObject.Find("HeartsLeft").transform.childCount);
 
             GameObject score = Spawn("Dodskalle", new Vector2(-3, 3));
             Spawn("Lakrits", new Vector2(-3, 3.2f));
@@ -297,12 +287,6 @@ namespace Tests
             Assert.False(Active("PauseMenuUI"));
         }
 
-        static void Die()
-        {
-            for (int i = 0; i < 3; i++) { Manager.invicibilityFrame = false; Manager.HealthSystem.TakeDamage(1); }
-            Do("wait 0.1");
-        }
-
         [Fact]
         public void GameOverPaysCoinsAndSavesTheRun()
         {
@@ -401,11 +385,5 @@ namespace Tests
             Do("wait 1.1");
             Assert.False(effect);
         }
-    }
-
-    static class HeartLookup
-    {
-        public static UnityEngine.UI.Image[] GetComponentsInChildren(this GameObject hearts)
-            => Enumerable.Range(0, hearts.transform.GetChild(0).childCount).Select(i => hearts.transform.GetChild(0).GetChild(i).GetComponent<UnityEngine.UI.Image>()).ToArray();
     }
 }

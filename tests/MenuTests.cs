@@ -114,7 +114,7 @@ namespace Tests
             Assert.Equal("You died 100 times and unlocked Evil Robot!", screen.GetComponentInChildren<TMPro.TextMeshProUGUI>().text);
             Do("wait 4.1");
             Assert.Equal("You jumped 1000 times and unlocked Tired Robot!", Find<UnlockedCosmeticScreen>().GetComponentInChildren<TMPro.TextMeshProUGUI>().text);
-            Assert.Equal("tiredrobot", Find<UnlockedCosmeticScreen>().GetComponentsInChildrenImage().sprite.name);
+            Assert.Equal("tiredrobot", GameObject.Find("Icon").GetComponent<UnityEngine.UI.Image>().sprite.name);
             Do("wait 4.1");
             Assert.Null(Find<UnlockedCosmeticScreen>());
             Relaunch();
@@ -242,10 +242,5 @@ namespace Tests
             Do("wait 0.05");
             Assert.Equal(500f, ((RectTransform)GameObject.Find("BackgroundPreview").transform).sizeDelta.y);
         }
-    }
-
-    static class Lookups
-    {
-        public static UnityEngine.UI.Image GetComponentsInChildrenImage(this Component c) => c.transform.GetChild(1).GetComponent<UnityEngine.UI.Image>();
     }
 }

@@ -168,7 +168,7 @@ namespace Tests
             GameObject.Find("FoodSpawner").GetComponent<FallingObjects.FoodSpawner>().enabled = false;
             Manager.AddScore(99);
             Manager.Timer = 75;
-            for (int i = 0; i < 3; i++) { Manager.invicibilityFrame = false; Manager.HealthSystem.TakeDamage(1); }
+            Die();
             Online.Until(() => Active("LeaderboardName1") && Text("LeaderboardName1") == "alice" && Text("LeaderboardScore1") == "99");
             Assert.Contains("\"TotalDeaths\":2", online.Get("users/id/" + ApiClient.session.User.Id));
             Assert.False(Active("LeaderboardProfile2"));
@@ -230,8 +230,8 @@ namespace Tests
             using var online = new Online();
             PlayEndless(",\"HighScore\":{\"f\":5}");
             Manager.AddScore(8);
-            for (int i = 0; i < 3; i++) { Manager.invicibilityFrame = false; Manager.HealthSystem.TakeDamage(1); }
-            Do("wait 0.5");
+            Die();
+            Do("wait 0.4");
             Assert.Equal("", new System.Net.Http.HttpClient().GetStringAsync(online.Url + "/lb/code/pipe").Result);
             Do("ScoreScript.RestartScene", "key <Keyboard>/escape", "wait 0.5", "PauseMenu.YesQuit", "wait 0.1");
             Do("MainMenu.ClickEndless", "set Username.usernameText Carol Ann");
@@ -239,7 +239,7 @@ namespace Tests
             Do("PlayEndless.Play");
             GameObject.Find("FoodSpawner").GetComponent<FallingObjects.FoodSpawner>().enabled = false;
             Manager.AddScore(12);
-            for (int i = 0; i < 3; i++) { Manager.invicibilityFrame = false; Manager.HealthSystem.TakeDamage(1); }
+            Die();
             Do("wait 0.5", "QUIT.Quit", "wait 0.1", "MainMenu.ClickEndless");
             Online.Until(() => Text("HighscoreName1") == "1. carol ann");
             Assert.Equal("12", Text("HighscoreScore1"));

@@ -16,7 +16,6 @@ namespace UnityEngine
         internal Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal object waitingFor;
         internal float resumeAt;
-        internal bool done;
     }
     public sealed class WaitForSeconds : YieldInstruction
     {
@@ -190,7 +189,6 @@ namespace UnityEngine
             {
                 case WaitForSeconds _: return Time.time >= co.resumeAt;
                 case AsyncOperation op: return op.isDone;
-                case Coroutine inner: return inner.done;
                 default: return true;
             }
         }
@@ -209,7 +207,6 @@ namespace UnityEngine
                 if (current is WaitForSeconds w) co.resumeAt = Time.time + w.seconds;
                 return;
             }
-            co.done = true;
             coroutines.Remove(co);
         }
 
