@@ -124,17 +124,18 @@ public class PauseMenu : MonoBehaviour
         if (changingSpeed)
             return;
 
-        changingSpeed = true;
-
         if (GameManager.Instance.tutorial)
             return;
+
+        if (Time.timeScale == 0)
+            return;
+
+        changingSpeed = true;
 
         GameObject.FindGameObjectWithTag("SoundManager").GetComponent<PitchMatchSpeed>().Pause(true);
 
         gameGUI.SetActive(false);
 
-        if (Time.timeScale == 0)
-            return;
         GameIsPaused = true;
         Invoke("SlowDown", .1f);
 

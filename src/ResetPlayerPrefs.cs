@@ -34,6 +34,7 @@ public class ResetPlayerPrefs : MonoBehaviour
 
         PlayerPrefs.SetFloat("HighScore", HighScore);
         PlayerPrefs.SetString("username", name);
+        PlayerPrefs.SetInt("starts", fUses);
         PlayerPrefs.SetFloat("PostProcessing", PostProcessing);
 
         PlayerPrefs.SetInt("controlMethod", controlMethod);

@@ -27,7 +27,7 @@ public class StatisticsViewer : MonoBehaviour
         }
         else
         {
-            playtimeCounter.text = TimeSpan.FromSeconds(playtime).Hours.ToString() + "h";
+            playtimeCounter.text = ((int)TimeSpan.FromSeconds(playtime).TotalHours).ToString() + "h";
         }
 
         launchesCounter.text = statistics.TotalStartups.ToString();

@@ -9,8 +9,8 @@ public class TiltConfiguration : MonoBehaviour
 
     private void OnEnable()
     {
-        deadzone.value = PlayerPrefs.GetFloat("tiltDeadzone", 0f);
-        sensitivity.value = PlayerPrefs.GetFloat("tiltSensitivity", 3f);
+        deadzone.SetValueWithoutNotify(PlayerPrefs.GetFloat("tiltDeadzone", 0f));
+        sensitivity.SetValueWithoutNotify(PlayerPrefs.GetFloat("tiltSensitivity", 3f));
         if (PlayerPrefs.HasKey("CalibratedTilt"))
             resetCalibration.gameObject.SetActive(true);
     }

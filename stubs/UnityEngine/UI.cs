@@ -64,6 +64,7 @@ namespace UnityEngine.UI
             get => _value;
             set { float v = Mathf.Clamp(value, minValue, maxValue); if (v == _value) return; _value = v; onValueChanged.Invoke(v); }
         }
+        public void SetValueWithoutNotify(float input) => _value = Mathf.Clamp(input, minValue, maxValue);
     }
 
     public class Toggle : Selectable
