@@ -119,6 +119,10 @@ namespace Host
         {
             GameObject prefabs = Templates();
             AudioMixerGroup group = Mixer();
+            // The pause menu's canvas wakes before the GameManager, so the death screen opens before the run's statistics are sent.
+            GameObject pause = UI("PauseMenu", null);
+            pause.AddComponent<Canvas>();
+            var pauseMenu = pause.AddComponent<PauseMenu>();
             Obj("GameManager", null, "GameManager").AddComponent<GameManager>();
             PostProcessingObjects();
             Obj("SlowMotionEffect").AddComponent<SlowMotionEffect>();
@@ -139,7 +143,7 @@ namespace Host
             GameObject barrier = Obj("Barrier", null, "barrier");
             barrier.transform.position = new Vector2(0, -9);
             var barrierBox = barrier.AddComponent<BoxCollider2D>();
-            barrierBox.size = new Vector2(40, 1);
+            barrierBox.size = new Vector2(10000, 1);
             barrierBox.isTrigger = true;
             GameObject player = Player(prefabs);
             PlayerInput(player.GetComponent<KeyboardMovement>());
@@ -178,8 +182,6 @@ namespace Host
             Text("PlayerLabel", canvas, "you").gameObject.Add<UIFollowPlayer>("playerPivot", player.transform);
             GameObject controls = ControlObjects(gui, prefabs);
 
-            GameObject pause = UI("PauseMenu", canvas);
-            var pauseMenu = pause.AddComponent<PauseMenu>();
             GameObject pauseUI = UI("PauseMenuUI", pause, false);
             Button("Resume", pauseUI, pauseMenu, "Resume");
             Button("PauseSettings", pauseUI, pauseMenu, "OpenSettings");
@@ -188,6 +190,8 @@ namespace Host
             Button("RestartButton", pauseUI, restart, "SetActive", true);
             Button("YesQuit", quit, pauseMenu, "YesQuit");
             Button("YesRestart", restart, pauseMenu, "YesRestart");
+            Button("NoQuit", quit, pauseMenu, "BackToPauseMenu");
+            Button("NoRestart", restart, pauseMenu, "BackToPauseMenu");
             Button("PauseButton", gui, pauseMenu, "PauseGame");
             GameObject settings = SettingsPrefab(prefabs, pause, out GameObject tiltConfiguration, out GameObject tiltCalibration);
 
@@ -204,7 +208,7 @@ namespace Host
             death.AddComponent<UploadNewHighscore>();
             death.Add<LoadAdvertisement>("adsManager", adsManager);
             Button("Restart", death, death.GetComponent<ScoreScript>(), "RestartScene");
-            Button("MainMenuButton", death).gameObject.AddComponent<QUIT>();
+            Button<QUIT>("MainMenuButton", death, "Quit");
             OnlineDeathScreen(death, prefabs);
 
             Wire(pauseMenu, "pauseMenuUI", pauseUI, "pauseBackground", UI("PauseBackground", pause, false), "quitConfirm", quit,
@@ -212,12 +216,15 @@ namespace Host
                 "player", player, "TiltConfiguration", tiltConfiguration, "TiltCalibration", tiltCalibration, "gameGUI", gui);
 
             GameObject tutorial = UI("Tutorial", canvas);
-            tutorial.Add<Tutorial>("TiltAnimation", UI("TiltAnimation", tutorial, false), "tutorialText1", UI("TutorialText1", tutorial, false),
-                "tutorialText2", UI("TutorialText2", tutorial, false), "tutorialText3", UI("TutorialText3", tutorial, false),
-                "haveFunText", UI("HaveFunText", tutorial, false));
-            GameObject firstTime = UI("FirstTimeScreen", canvas, false);
+            tutorial.Add<Tutorial>("TiltAnimation", Text("TiltAnimation", tutorial, "Tilt the phone to move", false).gameObject,
+                "tutorialText1", Text("TutorialText1", tutorial, "Catch the green batteries", false).gameObject,
+                "tutorialText2", Text("TutorialText2", tutorial, "Dodge the liquorice", false).gameObject,
+                "tutorialText3", Text("TutorialText3", tutorial, "Wipe to clear the screen", false).gameObject,
+                "haveFunText", Text("HaveFunText", tutorial, "Have fun!", false).gameObject);
+            GameObject firstTime = Text("FirstTimeScreen", canvas, "Welcome! Catch the batteries", false).gameObject;
             firstTime.AddComponent<Animator>();
-            var first = canvas.Add<FirstTime>("FirstTimeScreen", firstTime, "FirstTimeScreenP2", UI("FirstTimeScreenP2", canvas, false));
+            var first = canvas.Add<FirstTime>("FirstTimeScreen", firstTime,
+                "FirstTimeScreenP2", Text("FirstTimeScreenP2", canvas, "Tap Close to start", false).gameObject);
             Button("Close", firstTime, first, "Close");
             Obj("PermSlowMo").AddComponent<PermSlowMo>().enabled = false;
         }

@@ -127,6 +127,7 @@ namespace Host
             Button("Credits", main, menu, "OpenCredits");
             Button("Account", main, menu, "OpenAccountPage");
             Button("Quit", main, menu, "QuitYes");
+            Button("Website", main, menu, "OpenLink", "https://game.example");
             TextMeshProUGUI highscore = Text("Highscore", main);
             highscore.gameObject.Add<Highscore>("InGame", false, "text", highscore);
             Text("Money", main).gameObject.Add<Money>();
@@ -134,8 +135,8 @@ namespace Host
             Obj("Debug", main).Add<debugStuff>();
 
             GameObject endless = UI("EndlessScreen", canvas, false);
-            Button("PlayEndless", endless).gameObject.Add<PlayEndless>();
-            Button("PlayPlatformer", endless).gameObject.Add<PlayPlatformer>();
+            Button<PlayEndless>("PlayEndless", endless, "Play");
+            Button<PlayPlatformer>("PlayPlatformer", endless, "Play");
             Button("EndlessBack", endless, menu, "BackToMainMenu");
             OnlineMenu(canvas, endless, prefabs, out GameObject account);
 
@@ -174,9 +175,11 @@ namespace Host
             stats.Add<StatisticsViewer>("readLocalStatistics", true,
                 "playtimeCounter", Text("PlayTime", stats), "launchesCounter", Text("Launches", stats),
                 "jumpCounter", Text("Jumps", stats), "deathCounter", Text("Deaths", stats), "earnedCoinsCounter", Text("EarnedCoins", stats));
+            Button("StatisticsBack", stats, menu, "BackToMainMenu");
 
             GameObject credits = UI("CreditsScreen", canvas, false);
             Button("Link", credits, credits.AddComponent<LinkUrl>(), "OpenUrl", "https://game.example/credits");
+            Button("CreditsBack", credits, menu, "BackToMainMenu");
 
             GameObject settings = SettingsPrefab(prefabs, canvas, out _, out _);
             Wire(menu, "mainMenuScreen", main, "StatsScreen", stats, "settingsScreen", settings, "endlessScreen", endless,

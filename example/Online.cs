@@ -50,8 +50,7 @@ namespace Host
             var rowScript = row.Add<FullLeaderboardRow>("placingText", Text("Placing", row), "usernameText", Text("RowUsername", row),
                 "scoreText", Text("RowScore", row), "timeText", Text("RowTime", row), "dateText", Text("RowDate", row), "profilePagePrefab", profile);
             Button("RowProfile", row, rowScript, "CheckProfile");
-            GameObject more = Button("FullLeaderboardMore", prefabs).gameObject;
-            more.GetComponent<Button>().onClick.AddPersistentListener(more.AddComponent<FullLeaderboardMoreButton>(), "Click");
+            GameObject more = Button<FullLeaderboardMoreButton>("FullLeaderboardMore", prefabs, "Click").gameObject;
             var board = list.Add<FullLeaderboard>("parent", full, "moreButtonPrefab", more, "rowPrefab", row);
             Button("FullLeaderboardBack", full, board, "PressBack");
 
@@ -92,6 +91,7 @@ namespace Host
 
             account = UI("AccountScreen", canvas, false);
             var page = account.AddComponent<AccountPageUI>();
+            Button("AccountBack", account, canvas.GetComponent<MainMenu>(), "BackToMainMenu");
 
             GameObject login = UI("LoginPage", account);
             var loginUI = login.Add<LoginPageUI>("emailField", Input("LoginEmail", login), "passwordField", Password("LoginPassword", login),

@@ -38,13 +38,13 @@ namespace Host
                 else platforms[i].AddComponent<VelocityLeft>();
             }
             GameObject spawner = Obj("PlatformSpawner");
-            spawner.transform.position = new Vector2(10, -2);
+            spawner.transform.position = new Vector2(10, -3.75f);
             spawner.Add<PlatformSpawner>("platforms", platforms);
 
             GameObject canvas = UI("Canvas", null);
             canvas.tag = "Canvas";
             canvas.AddComponent<Canvas>();
-            Button("QuitButton", canvas).gameObject.AddComponent<QUIT>();
+            Button<QUIT>("QuitButton", canvas, "Quit");
         }
     }
 }

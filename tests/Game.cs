@@ -35,7 +35,7 @@ namespace Tests
         public static void PlayEndless(string prefs = "", bool spawning = false)
         {
             Launch(p => File.WriteAllText(p, "{\"starts\":{\"i\":1},\"deaths\":{\"i\":1},\"hasPlayedTutorial\":{\"i\":1}" + prefs + "}"));
-            Do("MainMenu.ClickEndless", "PlayEndless.Play");
+            Do("click Endless", "click PlayEndless");
             GameObject.Find("FoodSpawner").GetComponent<FallingObjects.FoodSpawner>().enabled = spawning;
         }
 

@@ -16,13 +16,13 @@ namespace Tests
             Assert.Equal("Endless", SceneManager.GetActiveScene().name);
             Assert.Equal(SleepTimeout.NeverSleep, Screen.sleepTimeout);
             GameManager first = Manager;
-            Do("key <Keyboard>/escape", "wait 0.5", "PauseMenu.YesRestart", "wait 0.1");
+            Do("key <Keyboard>/escape", "wait 0.5", "click RestartButton", "click YesRestart", "wait 0.1");
             Assert.NotSame(first, Manager);
             Assert.Equal(1f, Time.timeScale);
             Die();
-            Do("ScoreScript.RestartScene", "wait 0.1");
+            Do("click Restart", "wait 0.1");
             Assert.False(Manager.GameOver);
-            Do("key <Keyboard>/escape", "wait 0.5", "PauseMenu.YesQuit", "wait 0.1");
+            Do("key <Keyboard>/escape", "wait 0.5", "click QuitButton", "click YesQuit", "wait 0.1");
             Assert.Equal(0, SceneManager.GetActiveScene().buildIndex);
             Assert.Equal(SleepTimeout.SystemSetting, Screen.sleepTimeout);
             Assert.Equal(0, Engine.exceptions);
@@ -35,18 +35,18 @@ namespace Tests
             Manager.AddScore(199);
             Die();
             Assert.Equal(1, PlayerPrefs.GetInt("totalPurchasedSkin"));
-            Do("ScoreScript.RestartScene", "wait 0.1");
+            Do("click Restart", "wait 0.1");
             Manager.AddScore(400);
             Manager.jumps = 1;
             Die();
             Assert.Equal(new[] { 1, 1, 1, 1 }, new[] { "Skintrol", "Skincrown", "Skinevilrobot", "Skintiredrobot" }.Select(k => PlayerPrefs.GetInt(k)));
             Assert.Equal(5, PlayerPrefs.GetInt("totalPurchasedSkin"));
             Assert.Equal(0, PlayerPrefs.GetInt("Showed200PointUnlockScreen"));
-            Do("ScoreScript.RestartScene", "wait 0.1");
+            Do("click Restart", "wait 0.1");
             Manager.AddScore(400);
             Die();
             Assert.Equal(5, PlayerPrefs.GetInt("totalPurchasedSkin"));
-            Do("QUIT.Quit", "wait 0.1");
+            Do("click MainMenuButton", "wait 0.1");
             Assert.Equal("You got 200 points and unlocked Trol!", Find<UnlockedCosmeticScreen>().GetComponentInChildren<TextMeshProUGUI>().text);
         }
 
@@ -197,19 +197,19 @@ namespace Tests
             Assert.Empty(Object.FindObjectsOfType<FallingObjects.CandyBehaviour>());
             Do("wait 0.3");
             Spawn("rgb", new Vector2(3, 3));
-            Do("WipeManager.UserWipe", "wait 0.05");
+            Do("click WipeButton", "wait 0.05");
             rgbEffect = GameObject.FindGameObjectWithTag("RGBEffect");
             Assert.NotNull(rgbEffect);
             Do("wait 1.1");
             GameObject coin = Object.FindObjectsOfType<Coin>().Single().gameObject;
             Spawn("slowmo", new Vector2(3, 3));
-            Do("WipeManager.UserWipe", "wait 0.3");
+            Do("click WipeButton", "wait 0.3");
             Assert.Equal(6, PlayerPrefs.GetInt("money"));
             Assert.True(Time.timeScale < 1);
             Assert.Equal(0, Manager.wipes);
             Manager.wipes = 1;
             Time.timeScale = 0;
-            Do("WipeManager.UserWipe");
+            Do("click WipeButton");
             Assert.Equal(0, Manager.wipes);
             Assert.Null(GameObject.FindGameObjectWithTag("wipe"));
         }
@@ -263,7 +263,7 @@ namespace Tests
             Assert.Equal(0f, Time.timeScale);
             Assert.True(Active("PauseMenuUI"));
             Assert.False(GameObject.Find("SoundManager").GetComponent<AudioSource>().isPlaying);
-            Do("PauseMenu.OpenSettings", "set Settings.bloomSlider 0");
+            Do("click PauseSettings", "set Settings.bloomSlider 0");
             Assert.False(GameObject.Find("Global Volume").GetComponent<UnityEngine.Rendering.Volume>().enabled);
             Do("set Settings.bloomSlider 0.4");
             Assert.Equal(0.4f, Effect<UnityEngine.Rendering.Universal.Bloom>().intensity.value);
@@ -276,15 +276,24 @@ namespace Tests
             Assert.False(Active("PauseMenuUI"));
             Assert.True(GameObject.Find("SoundManager").GetComponent<AudioSource>().isPlaying);
 
-            Do("PauseMenu.PauseGame", "wait 0.5", "PauseMenu.OpenSettings");
-            GameObject.Find("Configure").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
-            Do("key <Keyboard>/escape");
+            Do("click PauseButton", "wait 0.5", "click PauseSettings");
+            Do("click Configure", "key <Keyboard>/escape");
             Assert.False(Active("TiltConfiguration"));
             Assert.True(Active("Settings(Clone)"));
-            Do("PauseMenu.Resume", "wait 4");
+            Do("key <Keyboard>/escape", "click Resume", "wait 4");
             Die();
             Do("key <Keyboard>/escape", "wait 0.5");
             Assert.False(Active("PauseMenuUI"));
+        }
+
+        [Fact]
+        public void PauseKeyOnTheFirstTimeScreenChangesNothing()
+        {
+            Launch(p => System.IO.File.WriteAllText(p, "{\"controlMethod\":{\"i\":1}}"));
+            Do("click Endless", "click PlayEndless", "wait 1", "key <Keyboard>/escape", "wait 1", "click Close", "wait 2");
+            Assert.True(Active("ScoreText") && Active("HealthCounter") && Active("WipesText"));
+            Do("key <Keyboard>/escape", "wait 0.5");
+            Assert.True(Active("PauseMenuUI"));
         }
 
         [Fact]
@@ -305,8 +314,7 @@ namespace Tests
             Assert.True(Time.timeScale < 0.8f);
 
             Assert.True(Engine.RunUntil(() => Active("AdButton"), 2));
-            GameObject.Find("AdButton").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
-            Do("wait 0.1");
+            Do("click AdButton", "wait 0.1");
             Assert.Equal(11, PlayerPrefs.GetInt("money"));
             Assert.Equal("You got 25 points and 4 coins!", Text("DeathScore"));
             Assert.Equal("11", Text("Money"));
@@ -317,11 +325,11 @@ namespace Tests
         public void FirstRunShowsFirstTimeScreenAndTutorial()
         {
             Launch();
-            Do("MainMenu.ClickEndless", "PlayEndless.Play", "wait 1");
+            Do("click Endless", "click PlayEndless", "wait 1");
             GameObject.Find("FoodSpawner").GetComponent<FallingObjects.FoodSpawner>().enabled = false;
             Assert.Equal(0f, Time.timeScale);
             Assert.True(Active("FirstTimeScreen"));
-            Do("FirstTime.RemoveAnimation", "FirstTime.Close", "wait 0.5");
+            Do("FirstTime.RemoveAnimation", "click Close", "wait 0.5");
             Assert.Null(GameObject.Find("FirstTimeScreen"));
             Assert.Equal(1f, Time.timeScale);
             Assert.True(Manager.tutorial);
@@ -337,23 +345,28 @@ namespace Tests
                 }
             }
             Assert.False(Manager.tutorial);
+            Do("key <Keyboard>/escape", "wait 0.5");
+            Assert.True(Active("PauseMenuUI"));
             Die();
             Assert.False(Active("TiltAnimation") || Active("HaveFunText"));
         }
 
         [Fact]
-        public void PlatformerMovesJumpsAndSpawnsPlatforms()
+        public void PlatformerMovesJumpsAndRidesPlatforms()
         {
             Launch();
-            Do("MainMenu.ClickEndless", "PlayPlatformer.Play", "wait 0.5", "key <Keyboard>/d", "wait 1", "release <Keyboard>/d");
-            Assert.Equal(5f, Player.transform.position.x, 0);
+            Do("click Endless", "click PlayPlatformer", "wait 0.5", "key <Keyboard>/a", "wait 1", "release <Keyboard>/a");
+            Assert.Equal(-5f, Player.transform.position.x, 0);
             Do("key <Keyboard>/space", "wait 0.2");
             Assert.True(Player.transform.position.y > -3.9f);
-            Do("wait 3");
-            Assert.True(Player.transform.position.y < -3.9f);
-            GameObject[] platforms = Object.FindObjectsOfType<Rigidbody2D>().Where(r => r.name.StartsWith("Platform")).Select(r => r.gameObject).ToArray();
-            Assert.Equal(2, platforms.Length);
-            Assert.True(platforms.All(p => p.transform.position.x < 10));
+            // A platform moving left runs into the player; a jump lands on it, it carries the player and the player can jump from it.
+            Assert.True(Engine.RunUntil(() => Player.transform.position.x < -5.05f, 30));
+            Do("release <Keyboard>/space", "key <Keyboard>/space", "wait 1.5");
+            float x = Player.transform.position.x;
+            Assert.Equal(-3f, Player.transform.position.y, 1);
+            Do("wait 0.5", "release <Keyboard>/space", "key <Keyboard>/space", "wait 0.2");
+            Assert.True(Player.transform.position.x < x && Player.transform.position.y > -2.9f);
+            Assert.True(Object.FindObjectsOfType<Rigidbody2D>().Where(r => r.name.StartsWith("Platform")).All(p => p.transform.position.x < 10));
             Do("wait 20");
             Assert.True(Object.FindObjectsOfType<VelocityLeft>().Length <= 7);
         }
@@ -372,8 +385,8 @@ namespace Tests
             Do("shake.CamShake");
             Assert.Contains("shake", Camera.main.GetComponent<Animator>().triggers);
 
-            Player.transform.position = new Vector3(0, -9);
-            Assert.Contains("You lost!", Printed(() => Do("wait 0.1")));
+            Player.transform.position = new Vector3(21, -4);
+            Assert.Contains("You lost!", Printed(() => Do("wait 1.5")));
 
             Manager.AddScore(2);
             Manager.SetHighscore();

@@ -54,8 +54,8 @@ namespace Tests
 
         public static void Register(string name, string email, string password)
         {
-            Do("MainMenu.OpenAccountPage", "AccountPageUI.GoToRegistration", "set RegistrationPageUI.usernameField " + name,
-                "set RegistrationPageUI.emailField " + email, "set RegistrationPageUI.passwordField " + password, "RegistrationPageUI.PressRegister");
+            Do("click Account", "click ToRegistration", "set RegistrationPageUI.usernameField " + name,
+                "set RegistrationPageUI.emailField " + email, "set RegistrationPageUI.passwordField " + password, "click Register");
             Until(() => ApiClient.loggedIn && Active("ProfileUsername") && Text("ProfileUsername") == name);
         }
     }
@@ -69,13 +69,13 @@ namespace Tests
             Launch();
             Online.Register("alice", "a@x.org", "pw1");
             Assert.True(Active("MyAccountPage"));
-            Do("ProfileViewer.LogOut");
+            Do("click LogOut");
             Online.Until(() => Active("LoginPage"));
             Assert.False(ApiClient.loggedIn);
 
-            Do("set LoginPageUI.emailField a@x.org", "set LoginPageUI.passwordField wrong", "LoginPageUI.PressLogIn");
+            Do("set LoginPageUI.emailField a@x.org", "set LoginPageUI.passwordField wrong", "click LogIn");
             Online.Until(() => Text("LoginError") == "Wrong email or password.");
-            Do("set LoginPageUI.passwordField pw1", "LoginPageUI.PressLogIn");
+            Do("set LoginPageUI.passwordField pw1", "click LogIn");
             Online.Until(() => ApiClient.loggedIn && Active("MyAccountPage"));
 
             Relaunch();
@@ -94,25 +94,25 @@ namespace Tests
             using var online = new Online();
             Launch();
             Online.Register("alice", "a@x.org", "pw1");
-            Do("ProfileViewer.LogOut");
+            Do("click LogOut");
             Online.Until(() => Active("LoginPage"));
-            Do("AccountPageUI.GoToRegistration", "set RegistrationPageUI.usernameField bob", "set RegistrationPageUI.emailField a@x.org",
-                "set RegistrationPageUI.passwordField pw", "RegistrationPageUI.PressRegister");
+            Do("click ToRegistration", "set RegistrationPageUI.usernameField bob", "set RegistrationPageUI.emailField a@x.org",
+                "set RegistrationPageUI.passwordField pw", "click Register");
             Online.Until(() => Text("RegisterError") == "Email is already in use.");
 
-            Do("AccountPageUI.GoToPasswordReset", "set ResetPasswordPageUI.emailInput a@x.org", "ResetPasswordPageUI.PressNext");
+            Do("click RegisterBack", "click ToPasswordReset", "set ResetPasswordPageUI.emailInput a@x.org", "click ResetNext");
             Online.Until(() => Active("ResetPasswordScreen"));
             Assert.Equal("Password code sent to a@x.org", Text("ResetEmailSent"));
-            Do("set ResetPasswordPageUI.passwordCodeInput 1", "set ResetPasswordPageUI.passwordInput pw2", "ResetPasswordPageUI.PressFinish");
+            Do("set ResetPasswordPageUI.passwordCodeInput 1", "set ResetPasswordPageUI.passwordInput pw2", "click ResetFinish");
             Online.Until(() => Text("ResetPasswordError") == "Invalid Password Code.");
-            Do("set ResetPasswordPageUI.passwordCodeInput " + online.Code, "ResetPasswordPageUI.PressFinish");
+            Do("set ResetPasswordPageUI.passwordCodeInput " + online.Code, "click ResetFinish");
             Online.Until(() => Active("LoginPage"));
-            Do("set LoginPageUI.emailField a@x.org", "set LoginPageUI.passwordField pw2", "LoginPageUI.PressLogIn");
+            Do("set LoginPageUI.emailField a@x.org", "set LoginPageUI.passwordField pw2", "click LogIn");
             Online.Until(() => ApiClient.loggedIn);
 
             var password = GameObject.Find("LoginPassword");
             Assert.Null(password);
-            Do("ProfileViewer.LogOut");
+            Do("click LogOut");
             Online.Until(() => Active("LoginPage"));
             var field = GameObject.Find("LoginPassword").GetComponent<TMP_InputField>();
             Assert.Equal(TMP_InputField.ContentType.Password, field.contentType);
@@ -126,26 +126,26 @@ namespace Tests
             using var online = new Online();
             Launch();
             Online.Register("alice", "a@x.org", "pw1");
-            Do("ProfileViewer.AccountSettings", "AccountSettingsUI.GoToSetUsernamePage", "set SetUsernameUI.usernameInput alicia", "SetUsernameUI.PressSetUsername");
+            Do("click AccountSettings", "click ToSetUsername", "set SetUsernameUI.usernameInput alicia", "click SetUsername");
             Online.Until(() => Active("AccountSettingsSelector"));
             Assert.Equal("alicia", ApiClient.session.User.Username);
 
-            Do("AccountSettingsUI.GoToSetEmailPage", "SetEmailUI.PressSendEmailSession");
+            Do("click ToSetEmail", "click SendEmailCode");
             Online.Until(() => Active("EnterNewEmailPage"));
             Assert.Equal("Email code sent to a@x.org", Text("EmailSent"));
-            Do("set SetEmailUI.emailCodeInput 0", "set SetEmailUI.newEmailInput b@x.org", "SetEmailUI.PressChangeEmailButton");
+            Do("set SetEmailUI.emailCodeInput 0", "set SetEmailUI.newEmailInput b@x.org", "click ChangeEmail");
             Online.Until(() => Text("SetEmailError") == "Invalid Email Code.");
-            Do("set SetEmailUI.emailCodeInput " + online.Code, "SetEmailUI.PressChangeEmailButton");
+            Do("set SetEmailUI.emailCodeInput " + online.Code, "click ChangeEmail");
             Online.Until(() => Active("AccountSettingsSelector"));
             Assert.Equal("b@x.org", PlayerPrefs.GetString("email"));
 
-            Do("AccountSettingsUI.GoToRemoveAccountPage", "RemoveAccountUI.PressSendRemovalSession");
+            Do("click ToRemoveAccount", "click SendRemovalCode");
             Online.Until(() => Active("FinishRemovalPage"));
             Assert.EndsWith("removal code " + online.Code, online.Server.Mail.Last());
-            Do("set RemoveAccountUI.removalCodeInput " + online.Code, "RemoveAccountUI.PressRemoveAccount");
+            Do("set RemoveAccountUI.removalCodeInput " + online.Code, "click RemoveAccount");
             Online.Until(() => Active("LoginPage"));
             Assert.False(ApiClient.loggedIn);
-            Do("set LoginPageUI.emailField b@x.org", "set LoginPageUI.passwordField pw1", "LoginPageUI.PressLogIn");
+            Do("set LoginPageUI.emailField b@x.org", "set LoginPageUI.passwordField pw1", "click LogIn");
             Online.Until(() => Text("LoginError") == "Wrong email or password.");
         }
 
@@ -155,49 +155,51 @@ namespace Tests
             using var online = new Online();
             Launch(p => System.IO.File.WriteAllText(p, "{\"starts\":{\"i\":1},\"deaths\":{\"i\":1},\"hasPlayedTutorial\":{\"i\":1},\"Skinrobot\":{\"i\":1}}"));
             Online.Register("bob", "b@x.org", "pw");
-            Do("ProfileViewer.LogOut");
+            Do("click LogOut");
             Online.Until(() => Active("LoginPage"));
+            Do("click AccountBack");
             Online.Register("alice", "a@x.org", "pw");
-            Do("MainMenu.BackToMainMenu", "MainMenu.OpenSkins", "CosmeticUIButtons.PageChange 1");
-            GameObject.Find("SkinEquip").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+            Do("click AccountBack", "click Skins", "click SkinNext", "click SkinEquip");
             Online.Until(() => online.Get("users/id/" + ApiClient.session.User.Id).Contains("\"SelectedSkin\":1"));
             for (int score = 0; score < 61; score++) ApiClient.CreateLeaderboardEntry(score, 10);
             Online.Until(() => online.Get("leaderboard?count=1").Contains("\"Count\":61"));
 
-            Do("MainMenu.BackToMainMenu", "MainMenu.ClickEndless", "PlayEndless.Play");
+            Do("click ShopBack", "click Endless", "click PlayEndless");
             GameObject.Find("FoodSpawner").GetComponent<FallingObjects.FoodSpawner>().enabled = false;
             Manager.AddScore(99);
             Manager.Timer = 75;
             Die();
             Online.Until(() => Active("LeaderboardName1") && Text("LeaderboardName1") == "alice" && Text("LeaderboardScore1") == "99");
-            Assert.Contains("\"TotalDeaths\":2", online.Get("users/id/" + ApiClient.session.User.Id));
+            string statistics = online.Get("users/id/" + ApiClient.session.User.Id);
+            Assert.Contains("\"TotalDeaths\":2", statistics);
+            Assert.Contains("\"TotalMoney\":9", statistics);
             Assert.False(Active("LeaderboardProfile2"));
 
-            Do("QUIT.Quit", "wait 0.1", "MainMenu.ClickEndless");
+            Do("click MainMenuButton", "wait 0.1", "click Endless");
             Online.Until(() => Active("LeaderboardProfile1"));
-            Do("LeaderboardUI.CheckProfile 1");
+            Do("click LeaderboardProfile1");
             Online.Until(() => Active("ProfileUsername") && Text("ProfileUsername") == "alice" && Text("ProfileScoreList") != "");
             Assert.Equal("robot", GameObject.Find("ProfileSkinImage").GetComponent<UnityEngine.UI.Image>().sprite.name);
             Assert.Equal("2", Text("ProfileDeaths"));
             Assert.StartsWith("99\n", Text("ProfileScoreList"));
             Assert.Matches("^[0-9]s ago\n", Text("ProfileDateList"));
             Assert.Equal(60, Text("ProfileScoreList").Split('\n', StringSplitOptions.RemoveEmptyEntries).Length);
-            Do("ProfileScoresViewer.PressMore");
+            Do("click ProfileMore");
             Online.Until(() => Text("ProfileScoreList").Split('\n', StringSplitOptions.RemoveEmptyEntries).Length == 62);
             Assert.False(Active("ProfileMore"));
-            Do("ProfileViewer.PressBack");
+            Do("click ProfileBack");
             Assert.Null(Find<ProfileViewer>());
 
-            Do("LeaderboardUI.ViewMore");
+            Do("click LeaderboardMore");
             Online.Until(() => Find<FullLeaderboardRow>() != null);
             var rows = UnityEngine.Object.FindObjectsOfType<FullLeaderboardRow>();
             Assert.Single(rows);
             Assert.Equal(new[] { "1", "alice", "99", "1:15" }, new[] { "Placing", "RowUsername", "RowScore", "RowTime" }.Select(Text));
             Assert.Matches("^[0-9]s ago$", Text("RowDate"));
             Assert.False(Active("FullLeaderboardMore(Clone)"));
-            Do("FullLeaderboardRow.CheckProfile");
+            Do("click RowProfile");
             Online.Until(() => Active("ProfileUsername"));
-            Do("ProfileViewer.PressBack", "FullLeaderboard.PressBack");
+            Do("click ProfileBack", "click FullLeaderboardBack");
             Assert.Null(Find<FullLeaderboard>());
         }
 
@@ -207,16 +209,16 @@ namespace Tests
             using var online = new Online();
             for (int i = 0; i < 61; i++) online.Seed("p" + i, i, i == 60 ? 99 : 1);
             Launch();
-            Do("MainMenu.ClickEndless");
+            Do("click Endless");
             Online.Until(() => Active("LeaderboardName5") && Text("LeaderboardName5") == "p56");
             Assert.True(Active("LeaderboardProfile5"));
-            Do("LeaderboardUI.CheckProfile 1");
+            Do("click LeaderboardProfile1");
             Online.Until(() => Active("ProfileUsername") && Text("ProfileUsername") == "p60");
             Assert.Equal("idle", GameObject.Find("ProfileSkinImage").GetComponent<UnityEngine.UI.Image>().sprite.name);
-            Do("ProfileViewer.PressBack", "LeaderboardUI.ViewMore");
+            Do("click ProfileBack", "click LeaderboardMore");
             Online.Until(() => UnityEngine.Object.FindObjectsOfType<FullLeaderboardRow>().Length == 60);
             Assert.True(Active("FullLeaderboardMore(Clone)"));
-            Do("FullLeaderboardMoreButton.Click");
+            Do("click FullLeaderboardMore(Clone)");
             Online.Until(() => UnityEngine.Object.FindObjectsOfType<FullLeaderboardRow>().Length == 61);
             Assert.False(Active("FullLeaderboardMore(Clone)"));
             FullLeaderboardRow last = UnityEngine.Object.FindObjectsOfType<FullLeaderboardRow>().Last();
@@ -233,14 +235,14 @@ namespace Tests
             Die();
             Do("wait 0.4");
             Assert.Equal("", new System.Net.Http.HttpClient().GetStringAsync(online.Url + "/lb/code/pipe").Result);
-            Do("ScoreScript.RestartScene", "key <Keyboard>/escape", "wait 0.5", "PauseMenu.YesQuit", "wait 0.1");
-            Do("MainMenu.ClickEndless", "set Username.usernameText Carol Ann");
+            Do("click Restart", "key <Keyboard>/escape", "wait 0.5", "click QuitButton", "click YesQuit", "wait 0.1");
+            Do("click Endless", "set Username.usernameText Carol Ann");
             Assert.Equal("carol ann", PlayerPrefs.GetString("username"));
-            Do("PlayEndless.Play");
+            Do("click PlayEndless");
             GameObject.Find("FoodSpawner").GetComponent<FallingObjects.FoodSpawner>().enabled = false;
             Manager.AddScore(12);
             Die();
-            Do("wait 0.5", "QUIT.Quit", "wait 0.1", "MainMenu.ClickEndless");
+            Do("wait 0.5", "click MainMenuButton", "wait 0.1", "click Endless");
             Online.Until(() => Text("HighscoreName1") == "1. carol ann");
             Assert.Equal("12", Text("HighscoreScore1"));
             Assert.Equal("2. Fetching...", Text("HighscoreName2"));

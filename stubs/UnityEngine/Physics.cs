@@ -84,7 +84,11 @@ namespace UnityEngine
                     rb.position = to;
                     if (Blocked(own, all)) { rb.position = new Vector2(to.x, from.y); rb.velocity = new Vector2(rb.velocity.x, 0); }
                 }
-                else rb.position = to;
+                else
+                {
+                    rb.position = to;
+                    if (own != null && !own.isTrigger) Carry(own, to - from, all);
+                }
             }
             var now = new HashSet<(Collider2D, Collider2D)>();
             all = Colliders();
@@ -102,7 +106,21 @@ namespace UnityEngine
         }
 
         static bool Blocked(Collider2D own, Collider2D[] all)
-            => all.Any(c => c != own && !c.isTrigger && c.gameObject != own.gameObject && c.GetComponent<Rigidbody2D>() == null && Overlap(own.bounds, c.bounds));
+            => all.Any(c => c != own && !c.isTrigger && c.gameObject != own.gameObject && c.GetComponent<Rigidbody2D>()?.bodyType != RigidbodyType2D.Dynamic && Overlap(own.bounds, c.bounds));
+
+        /// A moving kinematic body pushes the dynamic bodies it runs into and carries those standing on it.
+        static void Carry(Collider2D mover, Vector2 delta, Collider2D[] all)
+        {
+            if (delta == Vector2.zero) return;
+            foreach (Collider2D c in all)
+            {
+                Rigidbody2D body = c.GetComponent<Rigidbody2D>();
+                if (c.isTrigger || body == null || body.bodyType != RigidbodyType2D.Dynamic || c.gameObject == mover.gameObject) continue;
+                Bounds lowered = c.bounds;
+                lowered.center -= new Vector3(0, 0.05f);
+                if (Overlap(lowered, mover.bounds)) body.position += delta;
+            }
+        }
     }
 
     public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
