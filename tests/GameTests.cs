@@ -22,7 +22,9 @@ namespace Tests
             Die();
             Do("click Restart", "wait 0.1");
             Assert.False(Manager.GameOver);
-            Do("key <Keyboard>/escape", "wait 0.5", "click QuitButton", "click YesQuit", "wait 0.1");
+            Do("key <Keyboard>/escape", "wait 0.5", "click QuitButton", "click NoQuit");
+            Assert.True(Active("PauseMenuUI") && !Active("QuitConfirm"));
+            Do("click QuitButton", "click YesQuit", "wait 0.1");
             Assert.Equal(0, SceneManager.GetActiveScene().buildIndex);
             Assert.Equal(SleepTimeout.SystemSetting, Screen.sleepTimeout);
             Assert.Equal(0, Engine.exceptions);
@@ -359,6 +361,8 @@ namespace Tests
             Assert.Equal(-5f, Player.transform.position.x, 0);
             Do("key <Keyboard>/space", "wait 0.2");
             Assert.True(Player.transform.position.y > -3.9f);
+            Do("wait 1.5");
+            Assert.Equal(2, Object.FindObjectsOfType<Rigidbody2D>().Count(r => r.name.StartsWith("Platform")));
             // A platform moving left runs into the player; a jump lands on it, it carries the player and the player can jump from it.
             Assert.True(Engine.RunUntil(() => Player.transform.position.x < -5.05f, 30));
             Do("release <Keyboard>/space", "key <Keyboard>/space", "wait 1.5");
