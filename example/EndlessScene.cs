@@ -186,8 +186,8 @@ namespace Host
             Button("Resume", pauseUI, pauseMenu, "Resume");
             Button("PauseSettings", pauseUI, pauseMenu, "OpenSettings");
             GameObject quit = UI("QuitConfirm", pause, false), restart = UI("RestartConfirm", pause, false);
-            Button("QuitButton", pauseUI, quit, "SetActive", true);
-            Button("RestartButton", pauseUI, restart, "SetActive", true);
+            Button("QuitButton", pauseUI, quit, "SetActive", true).onClick.AddPersistentListener(pauseUI, "SetActive", false);
+            Button("RestartButton", pauseUI, restart, "SetActive", true).onClick.AddPersistentListener(pauseUI, "SetActive", false);
             Button("YesQuit", quit, pauseMenu, "YesQuit");
             Button("YesRestart", restart, pauseMenu, "YesRestart");
             Button("NoQuit", quit, pauseMenu, "BackToPauseMenu");

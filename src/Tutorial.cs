@@ -23,6 +23,7 @@ public class Tutorial : MonoBehaviour
 
     private void OnGameEnded()
     {
+        CancelInvoke();
         TiltAnimation.SetActive(false);
         tutorialText1.SetActive(false);
         tutorialText2.SetActive(false);

@@ -22,7 +22,9 @@ namespace Tests
             Die();
             Do("click Restart", "wait 0.1");
             Assert.False(Manager.GameOver);
-            Do("key <Keyboard>/escape", "wait 0.5", "click QuitButton", "click NoQuit");
+            Do("key <Keyboard>/escape", "wait 0.5", "click QuitButton");
+            Assert.False(Active("PauseMenuUI") || Active("Resume") || Active("RestartButton"));
+            Do("click NoQuit");
             Assert.True(Active("PauseMenuUI") && !Active("QuitConfirm"));
             Do("click QuitButton", "click YesQuit", "wait 0.1");
             Assert.Equal(0, SceneManager.GetActiveScene().buildIndex);
@@ -351,6 +353,13 @@ namespace Tests
             Assert.True(Active("PauseMenuUI"));
             Die();
             Assert.False(Active("TiltAnimation") || Active("HaveFunText"));
+
+            // A death before the third text is due: none of the later texts comes up on the death screen.
+            Launch();
+            Do("click Endless", "click PlayEndless", "wait 1", "click Close", "wait 12");
+            Die();
+            Do("wait 20");
+            Assert.DoesNotContain(new[] { "TiltAnimation", "TutorialText1", "TutorialText2", "TutorialText3", "HaveFunText" }, Active);
         }
 
         [Fact]

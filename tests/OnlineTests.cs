@@ -194,7 +194,10 @@ namespace Tests
             Online.Until(() => Find<FullLeaderboardRow>() != null);
             var rows = UnityEngine.Object.FindObjectsOfType<FullLeaderboardRow>();
             Assert.Single(rows);
-            Assert.Equal(new[] { "1", "alice", "99", "1:15" }, new[] { "Placing", "RowUsername", "RowScore", "RowTime" }.Select(Text));
+            // GameManager reads Timer once the statistics request is answered, so the stored time is 75 s or a little more.
+            int time = (int)System.Text.Json.Nodes.JsonNode.Parse(online.Get("leaderboard?count=1&orderBy=score&descending=true"))["Entries"][0]["Time"].GetValue<float>();
+            Assert.True(time >= 75);
+            Assert.Equal(new[] { "1", "alice", "99", $"{time / 60}:{time % 60:D2}" }, new[] { "Placing", "RowUsername", "RowScore", "RowTime" }.Select(Text));
             Assert.Matches("^[0-9]s ago$", Text("RowDate"));
             Assert.False(Active("FullLeaderboardMore(Clone)"));
             Do("click RowProfile");

@@ -202,6 +202,7 @@ namespace UnityEngine
         internal bool awoken, onEnabled, started;
 
         public void Invoke(string methodName, float time) => Engine.invokes.Add(new Engine.Pending(this, methodName, Time.time + time));
+        public void CancelInvoke() => Engine.invokes.RemoveAll(p => p.owner == this);
 
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
         public Coroutine StartCoroutine(string methodName)
