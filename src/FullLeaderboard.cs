@@ -41,11 +41,11 @@ public class FullLeaderboard : MonoBehaviour
         InstantiateEntries(leaderboardRes.Entries);
     }
 
-    public void PressMore()
+    public async void PressMore()
     {
         SoundManager.MenuClick();
 
-        FetchScores();
+        await FetchScores();
     }
 
     private void InstantiateEntries(LeaderboardEntry[] entries)
@@ -71,9 +71,9 @@ public class FullLeaderboard : MonoBehaviour
         Destroy(parent);
     }
 
-    private void OnEnable()
+    private async void OnEnable()
     {
-        FetchScores();
+        await FetchScores();
         layoutGroup = GetComponent<VerticalLayoutGroup>();
     }
 }

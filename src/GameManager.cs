@@ -77,7 +77,7 @@ public class GameManager : MonoBehaviour
     }
     private void HealthDepletedFunction() => GameEnded?.Invoke();
 
-    private void OnGameEnded()
+    private async void OnGameEnded()
     {
         int totalJumps = PlayerPrefs.GetInt("totalJumps", 0) + jumps;
 
@@ -148,7 +148,7 @@ public class GameManager : MonoBehaviour
         }
 
         SavePlayTime();
-        UploadDataToServer();
+        await UploadDataToServer();
     }
 
     private async Task UploadDataToServer()

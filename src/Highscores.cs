@@ -35,7 +35,7 @@ public class Highscores : MonoBehaviour
 
     IEnumerator UploadNewHighscore(string username, int score)
     {
-        UnityWebRequest www = new UnityWebRequest(webURL + privateCode + "/add/" + UnityWebRequest.EscapeURL(username) + "/" + score);
+        using UnityWebRequest www = new UnityWebRequest(webURL + privateCode + "/add/" + UnityWebRequest.EscapeURL(username) + "/" + score);
         yield return www.SendWebRequest();
 
         if (string.IsNullOrEmpty(www.error))
@@ -50,7 +50,7 @@ public class Highscores : MonoBehaviour
 
     IEnumerator DownloadHighscoresFromDatabase()
     {
-        UnityWebRequest www = new UnityWebRequest(webURL + publicCode + "/pipe/");
+        using UnityWebRequest www = new UnityWebRequest(webURL + publicCode + "/pipe/");
         www.downloadHandler = new DownloadHandlerBuffer();
         yield return www.SendWebRequest();
 

@@ -48,11 +48,11 @@ public class ProfileScoresViewer : MonoBehaviour
         MoreButton.SetActive(false);
     }
 
-    public void PressMore()
+    public async void PressMore()
     {
         SoundManager.MenuClick();
 
-        FetchScores();
+        await FetchScores();
     }
 
     void SerializeEntries()

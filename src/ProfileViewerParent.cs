@@ -7,7 +7,7 @@ public class ProfileViewerParent : MonoBehaviour
 
     public ProfileViewer profileViewer;
 
-    public void Initialize()
+    public async void Initialize()
     {
         if(profilePage != null) 
         {
@@ -20,6 +20,6 @@ public class ProfileViewerParent : MonoBehaviour
 
         profileViewer.showPersonalButtons = true;
 
-        profileViewer.GetUser(Server.ApiClient.session?.User.Id);
+        await profileViewer.GetUser(Server.ApiClient.session?.User.Id);
     }
 }

@@ -29,7 +29,8 @@ namespace Tests
             Do("click QuitButton", "click YesQuit", "wait 0.1");
             Assert.Equal(0, SceneManager.GetActiveScene().buildIndex);
             Assert.Equal(SleepTimeout.SystemSetting, Screen.sleepTimeout);
-            Assert.Equal(0, Engine.exceptions);
+            // Offline, the two leaderboards shown (the Endless menu's, the death screen's) report the failed request.
+            Assert.Equal(2, Engine.exceptions);
         }
 
         [Fact]

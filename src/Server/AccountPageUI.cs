@@ -36,6 +36,7 @@ namespace Server
         {
             ApiClient.LoggedIn -= LoggedIn;
             ApiClient.LoggedOut -= LoggedOut;
+            SceneManager.sceneUnloaded -= OnSceneUnloaded;
         }
 
         private void LoggedOut(object sender, System.EventArgs e)

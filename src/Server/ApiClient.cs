@@ -22,7 +22,7 @@ namespace Server
 
         public static async Task<FullUser> GetUserWithId(string id)
         {
-            var request = await Get($"users/id/{id}");
+            using var request = await Get($"users/id/{id}");
 
             if (request.result != UnityWebRequest.Result.Success)
             {
@@ -38,7 +38,7 @@ namespace Server
         {
             var passwordHash = EncryptionHelper.HashString(password);
             var registrationRequest = new RegistrationRequest { Username = username, Email = email, PasswordSha512 = passwordHash };
-            var request = await Post("account/register", registrationRequest);
+            using var request = await Post("account/register", registrationRequest);
 
             if (request.result == UnityWebRequest.Result.Success)
             {
@@ -61,7 +61,7 @@ namespace Server
         {
             var passwordHash = hashPassword ? EncryptionHelper.HashString(password) : password;
             var loginRequest = new LoginRequest { Email = email, PasswordSha512 = passwordHash };
-            var request = await Post("account/logIn", loginRequest);
+            using var request = await Post("account/logIn", loginRequest);
 
             if (request.result == UnityWebRequest.Result.Success)
             {
@@ -90,7 +90,7 @@ namespace Server
 
         public static async Task LogOut()
         {
-            await Post("account/logOut");
+            (await Post("account/logOut")).Dispose();
 
             PlayerPrefs.DeleteKey("password");
             PlayerPrefs.DeleteKey("email");
@@ -108,7 +108,7 @@ namespace Server
                 Email = email
             };
 
-            var webResponse = await Post("account/sendPasswordSession", request);
+            using var webResponse = await Post("account/sendPasswordSession", request);
 
             if (webResponse.result == UnityWebRequest.Result.Success)
             {
@@ -120,7 +120,7 @@ namespace Server
 
         public static async Task SendEmailSession()
         {
-            var webResponse = await Post("account/sendEmailSession");
+            using var webResponse = await Post("account/sendEmailSession");
 
             if (webResponse.result == UnityWebRequest.Result.Success)
             {
@@ -132,7 +132,7 @@ namespace Server
 
         public static async Task SendRemovalSession()
         {
-            var webResponse = await Post("account/sendRemovalSession");
+            using var webResponse = await Post("account/sendRemovalSession");
 
             if (webResponse.result == UnityWebRequest.Result.Success)
             {
@@ -144,7 +144,7 @@ namespace Server
 
         public static async Task RemoveAccount(string removalCode)
         {
-            var webResponse = await Post("account/remove", null, removalCode);
+            using var webResponse = await Post("account/remove", null, removalCode);
 
             if (webResponse.result == UnityWebRequest.Result.Success)
             {
@@ -166,7 +166,7 @@ namespace Server
                 NewEmail = newEmail
             };
 
-            var webResponse = await Post("account/setEmail", request, emailCode);
+            using var webResponse = await Post("account/setEmail", request, emailCode);
 
             if (webResponse.result == UnityWebRequest.Result.Success)
             {
@@ -192,7 +192,7 @@ namespace Server
                 NewPasswordSha512 = EncryptionHelper.HashString(newPassword)
             };
 
-            var webResponse = await Post("account/setPassword", request, passwordCode);
+            using var webResponse = await Post("account/setPassword", request, passwordCode);
 
             if (webResponse.result == UnityWebRequest.Result.Success)
             {
@@ -217,7 +217,7 @@ namespace Server
             {
                 SelectedSkin = skin
             };
-            await Post("skins/set", request);
+            (await Post("skins/set", request)).Dispose();
         }
 
         public static async Task SetUsername(string newUsername)
@@ -227,7 +227,7 @@ namespace Server
                 NewUsername = newUsername
             };
 
-            var webResponse = await Post("account/setUsername", request);
+            using var webResponse = await Post("account/setUsername", request);
 
             if (webResponse.result == UnityWebRequest.Result.Success)
             {
@@ -256,12 +256,18 @@ namespace Server
                 TotalDeaths = PlayerPrefs.GetInt("deaths", 0),
                 TotalMoney = PlayerPrefs.GetInt("totalMoney", 0)
             };
-            await Post("statistics/set", stats);
+            (await Post("statistics/set", stats)).Dispose();
         }
 
         public static async Task<LeaderboardWrapper> GetLeaderboard(string query)
         {
-            var webRequest = await Get($"leaderboard{query}");
+            using var webRequest = await Get($"leaderboard{query}");
+
+            if (webRequest.result != UnityWebRequest.Result.Success)
+            {
+                throw new Exception(webRequest.error);
+            }
+
             LeaderboardWrapper wrapper = JsonUtility.FromJson<LeaderboardWrapper>(webRequest.downloadHandler.text);
 
             return wrapper;
@@ -275,7 +281,7 @@ namespace Server
                 Time = time,
             };
 
-            await Post("leaderboard/create", request);
+            (await Post("leaderboard/create", request)).Dispose();
         }
 
         private static async Task<UnityWebRequest> Get(string path)
@@ -302,7 +308,7 @@ namespace Server
         private static async Task<UnityWebRequest> Post(string path, object body = null, string sessionId = null)
         {
             const string method = "POST";
-            var request = UnityWebRequest.Post(ApiUrl + path, method);
+            var request = new UnityWebRequest(ApiUrl + path, method);
 
             request.SetRequestHeader("Content-Type", "application/json");
 

@@ -23,11 +23,11 @@ namespace Server
 
         private LeaderboardEntry[] entries;
 
-        private void OnEnable()
+        private async void OnEnable()
         {
             if (refreshOnEnable)
             {
-                RefreshLeaderboard();
+                await RefreshLeaderboard();
             }
         }
 

@@ -26,7 +26,7 @@ namespace UnityEngine.Networking
 
     public class UnityWebRequestAsyncOperation : AsyncOperation { }
 
-    public class UnityWebRequest
+    public class UnityWebRequest : IDisposable
     {
         public enum Result { InProgress, Success, ConnectionError, ProtocolError, DataProcessingError }
 
@@ -62,6 +62,9 @@ namespace UnityEngine.Networking
         public static string EscapeURL(string s) => Uri.EscapeDataString(s ?? "").Replace("%20", "+");
 
         public void SetRequestHeader(string name, string value) => headers[name] = value;
+
+        /// <summary>Releases the handlers, as Unity's does; what they held is gone.</summary>
+        public void Dispose() { uploadHandler = null; downloadHandler = null; }
 
         internal static int inFlight;
 

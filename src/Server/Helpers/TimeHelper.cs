@@ -20,7 +20,7 @@ namespace Server.Helpers
             else if (seconds > 2592000) //30 days
             {
                 value = seconds / 60 / 60 / 24 / 30;
-                type = "m";
+                type = "mo";
             }
             else if (seconds > 86400) //24 hour
             {
