@@ -197,6 +197,8 @@ public class GameManager : MonoBehaviour
 
     public void HitSlowMO()
     {
+        CancelInvoke("SlowDown");
+        CancelInvoke("BackToNormalSpeed");
         Invoke("SlowDown", 0.1f);
         Time.fixedDeltaTime = 0.02f * Time.timeScale;
         Invoke("BackToNormalSpeed", 5);

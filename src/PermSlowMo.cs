@@ -5,6 +5,6 @@ public class PermSlowMo : MonoBehaviour
     private void Update()
     {
         Time.timeScale = .5f;
-        Time.fixedDeltaTime = .2f * Time.timeScale;
+        Time.fixedDeltaTime = .02f * Time.timeScale;
     }
 }

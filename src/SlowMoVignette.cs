@@ -5,6 +5,6 @@ public class SlowMoVignette : MonoBehaviour
 {
     void Update()
     {
-        GetComponent<Image>().color = new Color(0, 0, 0, -Time.timeScale);
+        GetComponent<Image>().color = new Color(0, 0, 0, 1 - Time.timeScale);
     }
 }

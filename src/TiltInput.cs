@@ -24,6 +24,7 @@ public class TiltInput : MonoBehaviour
     void Update()
     {
         float horizontal = Mathf.Clamp((Input.acceleration.x - calibratedTilt) * sensitivity, -1, 1);
+        if (Mathf.Abs(Input.acceleration.x - calibratedTilt) < deadzone) horizontal = 0;
 
         movement.MovementFunction(horizontal);
     }

@@ -20,7 +20,6 @@ public class WipeManager : MonoBehaviour
     {
         if (GameManager.Instance.wipes >= 1)
         {
-            GameManager.Instance.wipes--;
             Wipe();
         }
     }
@@ -33,6 +32,8 @@ public class WipeManager : MonoBehaviour
 
         if (Time.timeScale == 0)
             return;
+
+        GameManager.Instance.wipes--;
 
         Instantiate(wipe as GameObject, GameObject.FindGameObjectWithTag("WipeParent").transform);
     }

@@ -127,10 +127,11 @@ namespace Tests
             Assert.Equal(4, Manager.HealthSystem.GetHP());
             Assert.Equal(4, GameObject.Find("HeartsLeft").transform.childCount);
 
+            GameObject other = Spawn("Dodskalle", new Vector2(3, 3));
             GameObject score = Spawn("Dodskalle", new Vector2(-3, 3));
             Spawn("Lakrits", new Vector2(-3, 3.2f));
             Do("wait 0.1");
-            Assert.False(score);
+            Assert.True(other && !score);
             Assert.Equal(4, Manager.HealthSystem.GetHP());
         }
 
@@ -171,9 +172,11 @@ namespace Tests
             Die();
             Assert.Equal(1, PlayerPrefs.GetInt("totalJumps"));
 
-            PlayEndless(",\"CalibratedTilt\":{\"f\":0.1},\"tiltSensitivity\":{\"f\":4}");
+            PlayEndless(",\"CalibratedTilt\":{\"f\":0.1},\"tiltSensitivity\":{\"f\":4},\"tiltDeadzone\":{\"f\":0.05}");
             Do("tilt 0.2");
             Assert.Equal(0.4f, Player.GetComponent<Rigidbody2D>().velocity.x / (Manager.gameSpeed * 2f), 1);
+            Do("tilt 0.13");
+            Assert.Equal(0f, Player.GetComponent<Rigidbody2D>().velocity.x);
             Do("tilt 0.9");
             Assert.Equal(1f, Player.GetComponent<Rigidbody2D>().velocity.x / (Manager.gameSpeed * 2f), 1);
         }
@@ -215,7 +218,7 @@ namespace Tests
             Manager.wipes = 1;
             Time.timeScale = 0;
             Do("click WipeButton");
-            Assert.Equal(0, Manager.wipes);
+            Assert.Equal(1, Manager.wipes);
             Assert.Null(GameObject.FindGameObjectWithTag("wipe"));
         }
 
@@ -229,12 +232,12 @@ namespace Tests
             Assert.Equal(0.75f - 0.65f, Effect<UnityEngine.Rendering.Universal.Vignette>().intensity.value, 2);
             Assert.Equal(-0.35f, Effect<UnityEngine.Rendering.Universal.LensDistortion>().intensity.value, 2);
             Assert.Equal(0.65f, SoundManager.audioMixer.values["pitch"], 2);
-            Assert.Equal(-0.65f, GameObject.Find("SlowMoVignette").GetComponent<UnityEngine.UI.Image>().color.a, 2);
+            Assert.Equal(0.35f, GameObject.Find("SlowMoVignette").GetComponent<UnityEngine.UI.Image>().color.a, 2);
             Assert.True(Engine.RunUntil(() => Time.timeScale == 1f, 10));
             Assert.Equal(1f, SoundManager.audioMixer.values["pitch"], 3);
             GameObject.Find("PermSlowMo").GetComponent<PermSlowMo>().enabled = true;
             Do("wait 0.05");
-            Assert.Equal(0.5f, Time.timeScale);
+            Assert.Equal((0.5f, 0.01f), (Time.timeScale, Time.fixedDeltaTime));
         }
 
         [Fact]

@@ -123,16 +123,18 @@ namespace Cosmetics
             }
 
             title[i].text = cosmetics[index].Name;
+            title[i].alpha = 1f;
             preview[i].sprite = cosmetics[index].Icon;
+            equipButton[i].gameObject.GetComponent<Image>().color = Color.white;
 
             //if purchased and this cosmetic is selected
             if (PlayerPrefs.GetInt(type + cosmetics[index].AnimationName, 0) == 1 && PlayerPrefs.GetInt("equipped" + type, 0) == index)
             {
                 // Only the equipped item disables its button and stops here; every other state
-                // reaches the lines that re-enable it.
+                // reaches the line that re-enables it.
                 equipButtonText[i].text = "Equipped";
                 equipButton[i].interactable = false;
-                equipButton[i].gameObject.GetComponent<Image>().color = new Color(100, 100, 100);
+                equipButton[i].gameObject.GetComponent<Image>().color = new Color(100 / 255f, 100 / 255f, 100 / 255f);
                 return;
             }
             //if this cosmetic has been purchased
@@ -152,7 +154,6 @@ namespace Cosmetics
                 title[i].alpha = 0.75f;
             }
             equipButton[i].interactable = true;
-            equipButton[i].gameObject.GetComponent<Image>().color = Color.white;
         }
 
         public void Equip(CosmeticType cosmeticType)

@@ -80,7 +80,7 @@ namespace FallingObjects
                dodskalle always spawns in a position close to the last one.
             */
             float pos = Mathf.Clamp(xPosOfLastBattery + UnityEngine.Random.Range(-3f, 3f), -5, 5);
-            if (pos - xPosOfLastBattery < 1f) 
+            if (Mathf.Abs(pos - xPosOfLastBattery) < 1f) 
             {
                 // Loop the the movement direction if the new location is too close to the old one. Instead go in the other direction a little more. Chaos!
                 pos += Mathf.Clamp(pos * 10000, -1f, 1f) * -0.5f;
@@ -110,7 +110,7 @@ namespace FallingObjects
             if (FindObjectOfType<Wipe>()) return;
             if (GameManager.Instance.GameOver) return;
             float pos = Mathf.Clamp(xPosOfLastBattery + UnityEngine.Random.Range(-3f, 3f), -5, 5);
-            if (pos - xPosOfLastBattery < 1f) 
+            if (Mathf.Abs(pos - xPosOfLastBattery) < 1f) 
             {
                 // Loop the the movement direction if the new location is too close to the old one. Instead go in the other direction a little more. Chaos!
                 pos += Mathf.Clamp(pos * 10000, -1f, 1f) * -0.5f;
@@ -124,7 +124,7 @@ namespace FallingObjects
             if (GameManager.Instance.GameOver) return;
             if (FindObjectOfType<Wipe>()) return;
             float pos = Mathf.Clamp(xPosOfLastBattery + UnityEngine.Random.Range(-2f, 2f), -5, 5);
-            if (pos - xPosOfLastBattery < 1f) 
+            if (Mathf.Abs(pos - xPosOfLastBattery) < 1f) 
             {
                 // Loop the the movement direction if the new location is too close to the old one. Instead go in the other direction a little more. Chaos!
                 pos += Mathf.Clamp(pos * 10000, -1f, 1f) * -0.5f;

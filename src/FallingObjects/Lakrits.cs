@@ -27,7 +27,7 @@ namespace FallingObjects
         {
             base.OnTriggerEnter2D(collision);
 
-            if (collision.gameObject == GameObject.FindGameObjectWithTag("surdodskalle"))
+            if (collision.gameObject.CompareTag("surdodskalle"))
             {
                 Destroy(collision.gameObject);
                 Instantiate(explode, transform.position, Quaternion.identity);
