@@ -200,7 +200,7 @@ namespace Host
             Obj("Loading").Add<LoadingScreenShitInTheStartYouKnow>("loadingScreen", loadingScreen);
             var preview = UI("SkinPreview", shop).AddComponent<Image>().gameObject.Add<PreviewCosmetics>("_cosmeticIndex", 1);
             // As the menu's intro animation event does, before the cosmetics load.
-            preview.Previewasfvadfsgdfag();
+            preview.Preview();
 
             Obj("AchievementManager", null, "AchievementManager").Add<AchievementManager>();
             Obj("PlaytimeCounter", null, "PlaytimeCounter").Add<PlaytimeCounter>();

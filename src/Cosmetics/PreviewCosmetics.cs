@@ -9,7 +9,7 @@ namespace Cosmetics
 
         [SerializeField] int _cosmeticIndex;
 
-        public void Previewasfvadfsgdfag()
+        public void Preview()
         {
             ShowSkin();
         }
