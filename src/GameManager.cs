@@ -66,7 +66,7 @@ public class GameManager : MonoBehaviour
             tutorial = true;
         }
 
-        Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
     }
 
     private void TookDamageFunction() => TookDamage?.Invoke();
@@ -166,7 +166,7 @@ public class GameManager : MonoBehaviour
     {
         if (Score > PlayerPrefs.GetFloat("HighScore", 0f))
         {
-            PlayerPrefs.SetFloat("HighScore", (float)Score);
+            PlayerPrefs.SetFloat("HighScore", Score);
             SetTheHighscore?.Invoke();
         }
     }
@@ -180,7 +180,7 @@ public class GameManager : MonoBehaviour
     {
         if (gameSpeed < 10)
         {
-            gameSpeed = 1.75f + (float)Timer / 15;
+            gameSpeed = 1.75f + Timer / 15;
         }
         else 
         { 

@@ -14,7 +14,7 @@ public class PostProcessing : MonoBehaviour
     void Start()
     {
         volume = FindObjectOfType<Volume>();
-        if ((bool) volume)
+        if (volume)
         {
             VolumeProfile profile = FindObjectOfType<Volume>().profile;
             profile.TryGet(out bloomAdjustments);
