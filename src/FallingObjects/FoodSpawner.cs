@@ -115,8 +115,8 @@ namespace FallingObjects
                 // Loop the the movement direction if the new location is too close to the old one. Instead go in the other direction a little more. Chaos!
                 pos += Mathf.Clamp(pos * 10000, -1f, 1f) * -0.5f;
             }
-            Vector3 lakritsVector3 = new Vector3(pos, 5);
-            Instantiate(slowmo, lakritsVector3, Quaternion.identity);
+            Vector3 slowMoVector3 = new Vector3(pos, 5);
+            Instantiate(slowmo, slowMoVector3, Quaternion.identity);
             xPosOfLastBattery = pos;
         }
         private void SpawnHeal()
@@ -129,8 +129,8 @@ namespace FallingObjects
                 // Loop the the movement direction if the new location is too close to the old one. Instead go in the other direction a little more. Chaos!
                 pos += Mathf.Clamp(pos * 10000, -1f, 1f) * -0.5f;
             }
-            Vector3 lakritsVector3 = new Vector3(pos, 5);
-            Instantiate(heal, lakritsVector3, Quaternion.identity);
+            Vector3 healVector3 = new Vector3(pos, 5);
+            Instantiate(heal, healVector3, Quaternion.identity);
             xPosOfLastBattery = pos;
         }
 
