@@ -16,8 +16,6 @@ namespace Cosmetics
 
         void ShowSkin()
         {
-            Image image = GetComponent<Image>();
-
             CosmeticManager.OnLoadedCosmetics += OnCosmeticsLoaded;
         }
 
