@@ -233,7 +233,11 @@ namespace Tests
             Assert.Equal(-0.35f, Effect<UnityEngine.Rendering.Universal.LensDistortion>().intensity.value, 2);
             Assert.Equal(0.65f, SoundManager.audioMixer.values["pitch"], 2);
             Assert.Equal(0.35f, GameObject.Find("SlowMoVignette").GetComponent<UnityEngine.UI.Image>().color.a, 2);
-            Assert.True(Engine.RunUntil(() => Time.timeScale == 1f, 10));
+            // A second slow-motion battery starts the five seconds again: the first one's return to speed is called off.
+            Manager.HitSlowMO();
+            Do("wait 3");
+            Assert.Equal(0.65f, Time.timeScale, 3);
+            Assert.True(Engine.RunUntil(() => Time.timeScale == 1f, 20));
             Assert.Equal(1f, SoundManager.audioMixer.values["pitch"], 3);
             GameObject.Find("PermSlowMo").GetComponent<PermSlowMo>().enabled = true;
             Do("wait 0.05");
